@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum BannerState
+{
+    None,
+    iAd,
+    Admob,
+    GameBanner
+}

@@ -1,0 +1,98 @@
+using Boo.Lang;
+using UnityEngine;
+using System;
+
+[System.Serializable]
+public class ComboBonusTextScript : MonoBehaviour {
+	float localTime = 0;
+	bool activeUpdate = false;
+	
+		public Transform[] bonusCount;
+	public Transform BonusTextPlane;
+	public Transform plusObject;
+	
+		public LinkedSpriteManager spriteManager;
+	public Transform comboTextEffectPrefab;
+	public AudioClip comboTextEffectSound;
+	bool comboEffectEnable = false;
+	int curBouns = 0;
+	
+		Sprite bonusTextSprite ;
+	Sprite plusSprite;
+	
+		Sprite[] numberSprite;
+	Vector2[] numberUV;
+	
+		
+	
+		public virtual void Start () {
+	float x = 1.65f;		Vector3 xPos = transform.position;		xPos.x = x;		transform.position = xPos;
+	float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
+	float z = -6.178497f;		Vector3 zPos = transform.position;		zPos.z = z;		transform.position = zPos;
+	
+				numberUV = (Vector2[])new UnityScript.Lang.Array(10).ToBuiltin(typeof(Vector2));
+	
+				for ( int i = 0; i < 10; i++ )
+		numberUV[i] = spriteManager.PixelCoordToUVCoord( 0 + i * 52, 60);
+	
+		
+				numberSprite = (Sprite[])new UnityScript.Lang.Array(bonusCount.Length).ToBuiltin(typeof(Sprite));
+		
+				for ( int i = 0; i < bonusCount.Length; i++ )		{
+			numberSprite[i] = spriteManager.AddSprite( bonusCount[i].gameObject, 0.4f, 1f, 0, 60, 52, 60, false );
+			spriteManager.MoveToFront( numberSprite[i] );
+			numberSprite[i].hidden = true;
+		}
+				bonusTextSprite = spriteManager.AddSprite( BonusTextPlane.gameObject, 4, 1.3f, 730, 142, 273, 75, true );
+		spriteManager.MoveToFront( bonusTextSprite );
+		
+				plusSprite = spriteManager.AddSprite( plusObject.gameObject, 0.8f, 0.9f, 961, 67, 40, 39, true );
+		spriteManager.MoveToFront( plusSprite );
+		
+		
+				
+			}
+
+		public virtual void Update () {
+		if ( activeUpdate )		{
+			localTime += Time.deltaTime;
+			
+						if ( localTime < 1 )			{
+				var curPos = transform.position.y - Time.deltaTime * 50;
+				var pos = transform.position;
+				pos.y = curPos;
+				transform.position = pos;
+				if ( transform.position.y < 2.7f )				{
+					var y = 2.7f;
+					var tPos = transform.position;
+					tPos.y = y;
+					transform.position = tPos;
+					if ( curBouns >= 200 && comboTextEffectPrefab && comboEffectEnable == false )					{
+						comboEffectEnable = true;
+						Instantiate( comboTextEffectPrefab, transform.position, Quaternion.identity );
+						audio.PlayOneShot(comboTextEffectSound);
+					}
+				}
+			}
+			
+						if ( localTime > 1.5f )				EndBonusEffect();
+		}
+	}
+
+		public virtual void InitBonus () {
+		for ( var i = 0; i < bonusCount.Length; i++ )			numberSprite[i].hidden = true;
+		bonusTextSprite.hidden = false;
+		comboEffectEnable = false;
+		localTime = 0;
+	}
+
+		public virtual void EndBonusEffect () {
+		activeUpdate = false;
+				bonusTextSprite.hidden = true;
+		for ( var i = 0; i < bonusCount.Length; i++ )			numberSprite[i].hidden = true;
+		
+				float x = 1.342201f;		Vector3 xPos = transform.position;		xPos.x = x;		transform.position = xPos;
+		float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
+		float z = -6.178497f;		Vector3 zPos = transform.position;		zPos.z = z;		transform.position = zPos;
+			}
+}

@@ -1,0 +1,218 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Config : MonoBehaviour
+{
+	public static SoundClass sound = new SoundClass();
+	public static ScoreClass score = new ScoreClass();
+	public static bool enableNetwork = true;
+	public static WebServerScoreClass webScoreInfo = new WebServerScoreClass();
+	public static string userName;
+	public static bool firstRun = true;
+	public static string MACAddress;
+	public static bool isFullScreen;
+	public Config()
+	{
+	}
+	public virtual void Awake()
+	{
+		Config[] objectsOfTypeAll = (Config[])UnityEngine.Object.FindObjectsOfType(typeof(Config));
+		if(objectsOfTypeAll.Length > 1)
+		{
+			Config.Destroy(this.gameObject);
+		}
+		Config.DontDestroyOnLoad(this);
+	}
+
+	public virtual void Start()
+	{
+		Messenger.instance.Listen("config", this);
+		Config.score.nameArray = new UnityScript.Lang.Array(10).ToBuiltin(typeof(string)) as string[];
+		Config.score.scoreArray = new UnityScript.Lang.Array(10).ToBuiltin(typeof(int)) as int[];
+		Config.userName = "Default User";
+		this.LoadConfig();
+	}
+
+	public virtual void _SaveConfig()
+	{
+		Config.SaveConfig();
+	}
+
+	public virtual void _ResetConfig()
+	{
+		this.ResetAllData();
+	}
+
+	public virtual void SetMACAddress(string address)
+	{
+		Config.MACAddress = address;
+		PlayerPrefs.SetString("MAC_Address_RF", address);
+	}
+
+	public virtual void LoadConfig()
+	{
+		bool flag = true;
+		if(PlayerPrefs.HasKey("BGM_Enable_RF") == flag)
+		{
+			int num = PlayerPrefs.GetInt("BGM_Enable_RF");
+			Config.sound.isBGM = ((num != 1) ? 0 : 1) != 0;
+		}
+		else
+		{
+			Config.sound.isBGM = true;
+		}
+		if(PlayerPrefs.HasKey("SE_Enable_RF") == flag)
+		{
+			int num2 = PlayerPrefs.GetInt("SE_Enable_RF");
+			Config.sound.isSE = ((num2 != 1) ? 0 : 1) != 0;
+		}
+		else
+		{
+			Config.sound.isSE = true;
+		}
+		if(PlayerPrefs.HasKey("Sound_Volume_RF") == flag)
+		{
+			Config.sound.soundVolume = PlayerPrefs.GetFloat("Sound_Volume_RF");
+		}
+		else
+		{
+			Config.sound.soundVolume = 0.5f;
+		}
+		if(PlayerPrefs.HasKey("Network_Enable_RF") == flag)
+		{
+			int num3 = PlayerPrefs.GetInt("Network_Enable_RF");
+			Config.enableNetwork = ((num3 != 1) ? 0 : 1) != 0;
+		}
+		else
+		{
+			Config.enableNetwork = true;
+		}
+		for(int i = 0; i < 10; i = checked(i + 1))
+		{
+			if(PlayerPrefs.HasKey(RuntimeServices.op_Addition("RankName_RF", i)) == flag)
+			{
+				Config.score.nameArray[i] = PlayerPrefs.GetString(RuntimeServices.op_Addition("RankName_RF", i));
+			}
+			if(PlayerPrefs.HasKey(RuntimeServices.op_Addition("RankScore_RF", i)) == flag)
+			{
+				Config.score.scoreArray[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("RankScore_RF", i));
+			}
+		}
+		if(PlayerPrefs.HasKey("RankScore_LastScore_RF") == flag)
+		{
+			Config.score.lastScore = PlayerPrefs.GetInt("RankScore_LastScore_RF");
+		}
+		if(PlayerPrefs.HasKey("UserName_RF") == flag)
+		{
+			Config.userName = PlayerPrefs.GetString("UserName_RF");
+		}
+		if(PlayerPrefs.HasKey("FirstRUN_RF") == flag)
+		{
+			int num4 = PlayerPrefs.GetInt("FirstRUN_RF");
+			Config.firstRun = ((num4 != 1) ? 0 : 1) != 0;
+		}
+		if(PlayerPrefs.HasKey("WebServer_Rank_RF") == flag)
+		{
+			Config.webScoreInfo.rank = PlayerPrefs.GetInt("WebServer_Rank_RF");
+		}
+		else
+		{
+			Config.webScoreInfo.rank = -1;
+		}
+		if(PlayerPrefs.HasKey("WebServer_NickName_RF") == flag)
+		{
+			Config.webScoreInfo.nickName = PlayerPrefs.GetString("WebServer_NickName_RF");
+		}
+		if(PlayerPrefs.HasKey("WebServer_Score_RF") == flag)
+		{
+			Config.webScoreInfo.score = PlayerPrefs.GetInt("WebServer_Score_RF");
+		}
+		if(PlayerPrefs.HasKey("MAC_Address_RF") == flag)
+		{
+			Config.MACAddress = PlayerPrefs.GetString("MAC_Address_RF");
+		}
+		if(PlayerPrefs.HasKey("FullScreen_RF") == flag)
+		{
+			int num5 = PlayerPrefs.GetInt("FullScreen_RF");
+			Config.isFullScreen = ((num5 != 1) ? 0 : 1) != 0;
+			if(Config.isFullScreen)
+			{
+				if(!Screen.fullScreen)
+				{
+					Screen.SetResolution(0x400, 0x300, true);
+				}
+			}
+			else
+			{
+				if(Screen.fullScreen)
+				{
+					Screen.SetResolution(0x400, 0x300, false);
+				}
+			}
+		}
+	}
+
+	public static void SaveConfig()
+	{
+		bool flag = true;
+		PlayerPrefs.SetInt("BGM_Enable_RF", (Config.sound.isBGM != flag) ? 0 : 1);
+		PlayerPrefs.SetInt("SE_Enable_RF", (Config.sound.isSE != flag) ? 0 : 1);
+		PlayerPrefs.SetFloat("Sound_Volume_RF", Config.sound.soundVolume);
+		PlayerPrefs.SetInt("Network_Enable_RF", (Config.enableNetwork != flag) ? 0 : 1);
+		for(int i = 0; i < 10; i = checked(i + 1))
+		{
+			PlayerPrefs.SetString(RuntimeServices.op_Addition("RankName_RF", i), Config.score.nameArray[i]);
+			PlayerPrefs.SetInt(RuntimeServices.op_Addition("RankScore_RF", i), Config.score.scoreArray[i]);
+		}
+		PlayerPrefs.SetInt("RankScore_LastScore_RF", Config.score.lastScore);
+		PlayerPrefs.SetString("UserName_RF", Config.userName);
+		PlayerPrefs.SetInt("FirstRUN_RF", (Config.firstRun != flag) ? 0 : 1);
+		PlayerPrefs.SetInt("WebServer_Rank_RF", Config.webScoreInfo.rank);
+		PlayerPrefs.SetString("WebServer_NickName_RF", Config.webScoreInfo.nickName);
+		PlayerPrefs.SetInt("WebServer_Score_RF", Config.webScoreInfo.score);
+		PlayerPrefs.SetInt("FullScreen_RF", (Config.isFullScreen != flag) ? 0 : 1);
+		if(Config.isFullScreen)
+		{
+			if(!Screen.fullScreen)
+			{
+				Screen.SetResolution(0x400, 0x300, true);
+			}
+		}
+		else
+		{
+			if(Screen.fullScreen)
+			{
+				Screen.SetResolution(0x400, 0x300, false);
+			}
+		}
+	}
+
+	public virtual void ResetAllData()
+	{
+		UnityEngine.Debug.Log("Reset Data");
+		Config.sound.isBGM = true;
+		Config.sound.isSE = true;
+		Config.sound.soundVolume = 5f;
+		for(int i = 0; i < 10; i = checked(i + 1))
+		{
+			Config.score.nameArray[i] = string.Empty;
+			Config.score.scoreArray[i] = 0;
+		}
+		Config.userName = "Default User";
+		Config.score.lastScore = 0;
+		Config.firstRun = true;
+		Config.webScoreInfo.rank = -1;
+		Config.webScoreInfo.nickName = string.Empty;
+		Config.webScoreInfo.score = 0;
+		Config.isFullScreen = false;
+		Config.SaveConfig();
+	}
+
+	public virtual void Main()
+	{
+	}
+}

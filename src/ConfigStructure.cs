@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public class SoundClass
+{
+	public bool isBGM;
+	public bool isSE;
+	public float soundVolume;
+	public SoundClass()
+	{
+		this.isBGM = true;
+		this.isSE = true;
+		this.soundVolume = 0.5f;
+	}
+}
+[Serializable]
+public class ScoreClass
+{
+	public string[] nameArray;
+	public int[] scoreArray;
+	public int lastScore;
+	public ScoreClass()
+	{
+	}
+}
+[Serializable]
+public class WebServerScoreClass
+{
+	public int rank;
+	public string nickName;
+	public int score;
+	public WebServerScoreClass()
+	{
+	}
+}

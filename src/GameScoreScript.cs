@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GameScoreScript : MonoBehaviour
+{	
+	private float scaleZ;
+
+	private string val_str;
+
+	private string val_strBackup;
+
+	public Transform scoreText;
+
+	public Transform[] score;
+
+	public LinkedSpriteManager spriteManager;
+
+	private float scaleTemp;
+
+	private Sprite[] numberSprite;
+
+	private Vector2[] numberUV;
+
+	public virtual void Start()
+	{
+		scaleZ = score[0].localScale.y;
+		val_strBackup = "0000000";
+		numberUV = (Vector2[])new UnityScript.Lang.Array(10).ToBuiltin(typeof(Vector2));
+		int a = 0;
+		for (; a < 10; a++)
+		{
+			numberUV[a] = ((SpriteManager)spriteManager).PixelCoordToUVCoord(0 + a * 47, 204);
+		}
+		numberSprite = (Sprite[])new UnityScript.Lang.Array(score.Length).ToBuiltin(typeof(Sprite));
+		a = 0;
+		for (; a < score.Length; a++)
+		{
+			numberSprite[a] = ((SpriteManager)spriteManager).AddSprite(score[a].gameObject, 0.85f, 1.3f, 0, 204, 47, 54, false);
+			((SpriteManager)spriteManager).MoveToFront(numberSprite[a]);
+		}
+		((SpriteManager)spriteManager).MoveToFront(((SpriteManager)spriteManager).AddSprite(scoreText.gameObject, 3.2f, 1f, 75, 305, 173, 44, true));
+		InitScore();
+	}
+	
+	
+	public virtual void Update()
+	{
+		for (int a = 0; a < score.Length; a++)
+		{
+			if (!(score[a].localScale.y <= scaleZ))
+			{
+				float x = score[a].localScale.x - 15 * Time.deltaTime;
+				Vector3 localScale = score[a].localScale;
+				localScale.x = x;
+				score[a].localScale = localScale;
+				float y = score[a].localScale.y - 15 * Time.deltaTime;
+				Vector3 localScale3 = score[a].localScale;
+				localScale3.y = y;
+				score[a].localScale = localScale3;
+				if (score[a].localScale.x <= scaleZ)
+				{
+					Vector3 localScale5 = score[a].localScale;
+					localScale5.x = scaleZ;
+					score[a].localScale = localScale5;
+				}
+				if (score[a].localScale.y <= scaleZ)
+				{
+					Vector3 localScale7 = score[a].localScale;
+					localScale7.y = scaleZ;
+					score[a].localScale = localScale7;
+				}
+			}
+		}
+	}
+	
+	
+	public virtual void InitScore()
+	{
+		for (int a = 0; a < score.Length; a++)
+		{
+			numberSprite[a].hidden = true;
+		}
+	}
+	
+	
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public class MessageOpenOption : Message
+{
+	public int idx;
+	public MessageOpenOption(int idx) : base("option")
+	{
+		this.idx = idx;
+	}
+
+	public override void Main()
+	{
+	}
+}

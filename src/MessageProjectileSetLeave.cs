@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageProjectileSetLeave : Message
+{
+    public MessageProjectileSetLeave()
+        : base("player")
+    {
+    }
+
+    public override void Main()
+    {
+    }
+}

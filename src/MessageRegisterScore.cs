@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageRegisterScore : Message
+{
+    public MessageRegisterScore()
+        : base("option")
+    {
+    }
+
+    public override void Main()
+    {
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageSaveConfig : Message{
+
+    public MessageSaveConfig()
+        : base("config")
+    {
+    }
+
+    public override void Main()
+    {
+    }
+}

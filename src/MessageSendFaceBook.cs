@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageSendFaceBook : Message
+{
+    public MessageSendFaceBook()
+        : base("option")
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageShieldSetLeave : Message
+{
+    public MessageShieldSetLeave()
+        : base("player")
+    {
+    }
+
+    public override void Main()
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageSoundUpdate : Message {
+    public MessageSoundUpdate()
+        : base("SoundUpdate")
+    {
+    }
+
+    public override void Main()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ObstaclePattern
+{
+    Normal,
+    Sin,
+    Cos,
+    Target,
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class AudioSourceInfo{
+	public AudioSource audioSource;
+	public float time;
+	public bool wasPlaying;
+}
+
+[System.Serializable]
+public class SoundControlScript : MonoBehaviour {
+	
+	public AudioSourceInfo[] sourcesToBeResumed;
+
+	private bool bOnceUpdate;
+
+	// Use this for initialization
+	public virtual IEnumerator  Start (){
+		Messenger.instance.Listen("SoundUpdate", this);
+		yield return new WaitForSeconds(0.05f);
+		_SoundUpdate();
+	}
+	
+	public virtual IEnumerator  OnApplicationPause (bool pause  ){
+		if(!pause){
+			yield return new WaitForSeconds(0.05f);
+			_SoundUpdate();
+		}
+		else{
+			var sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+			if(sources != null && sources.Length > 0){
+				for(var i=0; i<sources.Length; i++)
+					sources[i].Stop();
+			}
+		}
+	}
+	
+	public virtual void  _SoundUpdate (){
+		var BGM = true;
+		
+		var _as = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		
+		for(var i=0; i<_as.Length; i++)
+			_as[i].volume = Config.sound.soundVolume;
+		
+		if(!Config.sound.isSE){
+			for(int i=0; i<_as.Length; i++)
+				_as[i].volume = 0;
+		}
+		
+		if(Config.sound.isBGM == BGM){
+			for(int i=0; i<_as.Length; i++)
+				if(_as[i].clip != null && _as[i].clip.name.Contains("BGM")){
+					_as[i].volume = Config.sound.soundVolume;
+					if(!_as[i].isPlaying)
+						_as[i].Play();
+				}
+		}
+		else{
+			for(int i=0; i<_as.Length; i++)
+				if(_as[i].clip != null && _as[i].clip.name.Contains("BGM")){
+					_as[i].Stop();
+				}
+		}
+	}
+}

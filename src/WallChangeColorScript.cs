@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public class WallChangeColorScript : MonoBehaviour
+{
+	public float changeTime;
+	public float changeScore;
+	public Color[] bgColorArray;
+	public Color bgColorCarrot;
+	private int curIdx;
+	private int oldIdx;
+	private Color curColor;
+	private float localTime;
+	private GameGuiScript guiScript;
+	private bool onceRunWhenGageEnable;
+	private WallScrollScript wallScroll;
+	public WallChangeColorScript()
+	{
+	}
+	public virtual void Start()
+	{
+		this.guiScript = (UnityEngine.Object.FindObjectOfType(typeof(GameGuiScript)) as GameGuiScript);
+		this.wallScroll = (UnityEngine.Object.FindObjectOfType(typeof(WallScrollScript)) as WallScrollScript);
+		this.wallScroll.sprite.SetColor(this.bgColorArray[0]);
+		this.curColor = this.bgColorArray[0];
+	}
+
+	public virtual void Update()
+	{
+		float num = GameGlobal.gameScore / this.changeScore;
+		this.curIdx = checked((int)(num % (float)this.bgColorArray.Length));
+		if(this.oldIdx != this.curIdx)
+		{
+			this.localTime = 0;
+			this.oldIdx = this.curIdx;
+			this.curColor = this.wallScroll.sprite.color;
+		}
+		Color color = default(Color);
+		if(this.guiScript)
+		{
+			if(this.guiScript.gageEnable)
+			{
+				if(!this.onceRunWhenGageEnable)
+				{
+					this.onceRunWhenGageEnable = true;
+					this.localTime = 0;
+					this.curColor = this.wallScroll.sprite.color;
+				}
+				if(this.wallScroll.sprite.color != this.bgColorCarrot)
+				{
+					this.localTime = this.localTime + Time.deltaTime;
+					color = Color.Lerp(this.curColor, this.bgColorCarrot, this.localTime / this.changeTime);
+					this.wallScroll.sprite.SetColor(color);
+				}
+				else
+				{
+					this.curColor = this.wallScroll.sprite.color;
+					this.localTime = 0;
+				}
+			}
+			else
+			{
+				this.onceRunWhenGageEnable = false;
+				if(this.wallScroll.sprite.color != this.bgColorArray[this.curIdx])
+				{
+					this.localTime = this.localTime + Time.deltaTime;
+					color = Color.Lerp(this.curColor, this.bgColorArray[this.curIdx], this.localTime / this.changeTime);
+					this.wallScroll.sprite.SetColor(color);
+				}
+				else
+				{
+					this.curColor = this.wallScroll.sprite.color;
+					this.localTime = 0;
+				}
+			}
+		}
+		else
+		{
+			if(this.wallScroll.sprite.color != this.bgColorArray[this.curIdx])
+			{
+				this.localTime = this.localTime + Time.deltaTime;
+				color = Color.Lerp(this.curColor, this.bgColorArray[this.curIdx], this.localTime / this.changeTime);
+				this.wallScroll.sprite.SetColor(color);
+			}
+			else
+			{
+				this.curColor = this.wallScroll.sprite.color;
+				this.localTime = 0;
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -79,6 +79,20 @@ public class ComboBonusTextScript : MonoBehaviour {
 		}
 	}
 
+		public virtual void SetBonus ( int val ) {
+		InitBonus();
+		curBouns = val;
+		plusSprite.hidden = false;
+		string val_str = val.ToString();
+		for ( int i = 0; i < bonusCount.Length && i < val_str.Length; i++ )		{
+			numberSprite[i].lowerLeftUV = numberUV[val_str[i] - '0'];
+			numberSprite[i].hidden = false;
+		}
+		
+				float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
+		activeUpdate = true;
+	}
+
 		public virtual void InitBonus () {
 		for ( var i = 0; i < bonusCount.Length; i++ )			numberSprite[i].hidden = true;
 		bonusTextSprite.hidden = false;

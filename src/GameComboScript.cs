@@ -38,6 +38,21 @@ public class GameComboScript : MonoBehaviour {
 						InitCombo();
 	}
 	
+		public virtual void SetCombo ( int count ) {
+		if ( count == curComboCount && !comboTextSprite.hidden ) return;
+		curComboCount = count;
+		comboTextSprite.hidden = false;
+		string val_str = count.ToString();
+		for ( var i = 0; i < combo.Length; i++ )		{
+			if ( i < val_str.Length )			{
+				numberSprite[i].lowerLeftUV = numberUV[val_str[i] - '0'];
+				numberSprite[i].hidden = false;
+			}
+			else
+				numberSprite[i].hidden = true;
+		}
+	}
+	
 		public virtual void InitCombo () {
 		comboTextSprite.hidden = true;
 		for ( var i = 0; i < combo.Length; i++ )			numberSprite[i].hidden = true;

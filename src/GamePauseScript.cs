@@ -26,7 +26,7 @@ public class GamePauseScript : MonoBehaviour
 		SetEnable(true);
 	}
 
-	void SetEnable(bool bVal)
+	public void SetEnable(bool bVal)
 	{
 		this.enabled = bVal;
 	}

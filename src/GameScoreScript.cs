@@ -75,6 +75,30 @@ public class GameScoreScript : MonoBehaviour
 	}
 	
 	
+	public virtual void SetScore()
+	{
+		val_str = GameGlobal.gameScore.ToString().PadLeft(score.Length, '0');
+		val_str = val_str.Substring(val_str.Length - score.Length);
+		int first = score.Length - GameGlobal.gameScore.ToString().Length;
+		scaleTemp = scaleZ * 1.5f;
+		for (int a = 0; a < score.Length; a++)
+		{
+			if (a < first)
+			{
+				numberSprite[a].hidden = true;
+				continue;
+			}
+			numberSprite[a].lowerLeftUV = numberUV[val_str[a] - '0'];
+			numberSprite[a].hidden = false;
+			if (a >= val_strBackup.Length || val_str[a] != val_strBackup[a])
+			{
+				score[a].localScale = new Vector3(scaleTemp, scaleTemp, score[a].localScale.z);
+			}
+		}
+		val_strBackup = val_str;
+	}
+	
+	
 	public virtual void InitScore()
 	{
 		for (int a = 0; a < score.Length; a++)

@@ -114,6 +114,38 @@ public partial class RankTextScript : MonoBehaviour {
 		if(!this.activateRank)this._SetDisable();
 	}
 	
+	public void SetRank(int rank){
+		if( this.curRank==rank ||
+			!this.activateRank ||
+			!this.networkState ) return;
+		
+		string bakStr = this.val_str;
+		this.curRank = rank;
+		this.val_str = rank.ToString();
+		
+		this.rankTextSprite.hidden = false;
+		this.nextRankObject.enabled = true;
+		this.nextRankTextObject.enabled = true;
+		this.nextRankTextShadowObject.enabled = true;
+		
+		//桁が足りなければ無限大を表示
+		bool over = this.val_str.Length > RankCount.Length;
+		this.infinitySprite.hidden = !over;
+		this.scaleTemp = this.scaleValue*2;
+		int i;
+		for( i=0; i<RankCount.Length; i++ ){
+			if( over || i>=this.val_str.Length ){
+				this.numberSprite[i].hidden = true;
+				continue;
+			}
+			this.numberSprite[i].lowerLeftUV = this.numberUV[this.val_str[i]-'0'];
+			this.numberSprite[i].hidden = false;
+			if( bakStr==null || bakStr.Length!=this.val_str.Length || bakStr[i]!=this.val_str[i] ){
+				this.RankCount[i].localScale = new Vector3(this.scaleTemp,this.scaleTemp,this.RankCount[i].localScale.z);
+			}
+		}
+	}
+	
 	public void SetNextRankScore(int score){
 		//次点との差の更新と
 		if( this.curNextScore==score ||

@@ -1,0 +1,4 @@
+public partial class Level
+{
+	void BuildWorld() { }
+}

@@ -1,0 +1,77 @@
+// The start: does the Unity player's part. Loads a level, then runs frames and feeds input from typed commands.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	const float Frame = 1f / 60;
+
+	public static void Main(string[] args)
+	{
+		string level = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "GameScene";
+		int mac = Array.IndexOf(args, "--mac");
+		Level.Register();
+		Engine.LoadLevel(level);
+		if (mac >= 0 && mac + 1 < args.Length)
+			((Config)UnityEngine.Object.FindObjectOfType(typeof(Config))).SetMACAddress(args[mac + 1]);
+		string line;
+		while (!Engine.quit && (line = Console.ReadLine()) != null)
+			Run(line.Trim());
+	}
+
+	public static void Run(string line)
+	{
+		string[] words = line.Split(' ', 2);
+		string rest = words.Length > 1 ? words[1] : "";
+		switch (words[0])
+		{
+			case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Frame)); break;
+			case "press": Input.Press(rest); Frames(1); Input.Release(rest); break;
+			case "hold": Input.Press(rest); break;
+			case "release": Input.Release(rest); break;
+			case "click":
+				string[] xy = rest.Split(' ');
+				Input.Click(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+				Frames(1);
+				break;
+			case "type": Input.typed = rest; Frames(1); break;
+			case "show": Console.WriteLine(Screen()); break;
+			case "focus": Broadcast("OnApplicationFocus", rest == "on"); break;
+			case "app": Broadcast("OnApplicationPause", rest == "pause"); break;
+			case "banner": if (rest == "on") new MessageBannerEnable(); else new MessageBannerDisable(); break;
+			case "quit": Engine.quit = true; break;
+			case "": break;
+			default: Console.WriteLine("commands: wait S, press K, hold K, release K, click X Y, type TEXT, show, focus on|off, app pause|resume, banner on|off, quit"); break;
+		}
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Engine.quit; i++) Engine.Step(Frame);
+	}
+
+	static void Broadcast(string message, bool value)
+	{
+		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+			Engine.Invoke(mb, message, value);
+	}
+
+	// The screen as text: the game's state, the enabled GUI texts, and the GUI controls of the last frame.
+	public static string Screen()
+	{
+		var rocket = (RocketControlScript)UnityEngine.Object.FindObjectOfType(typeof(RocketControlScript));
+		var gui = (GameGuiScript)UnityEngine.Object.FindObjectOfType(typeof(GameGuiScript));
+		var lines = new System.Collections.Generic.List<string>
+		{
+			$"level {Application.loadedLevelName}  time {Time.timeSinceLevelLoad:0.0}  score {GameGlobal.gameScore}  life {(rocket ? rocket.property.lifeCount : 0):0}/{GameGlobal.maxHPGage:0}" +
+			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}"
+		};
+		foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
+			if (text.enabled && text.text != "") lines.Add($"text {text.name}: {text.text}");
+		foreach (GUI.Control control in GUI.lastFrame)
+			lines.Add(control.ToString());
+		return string.Join(Environment.NewLine, lines);
+	}
+}

@@ -60,6 +60,7 @@ public class BlackHoleScript : MonoBehaviour
 		
 		if (localTime > lifeTime)
 		{
+			new MessageBlackHoleSetLeave();
 			UnityEngine.Object.Destroy(gameObject);
 		}
 		

@@ -63,7 +63,7 @@ public class MissileSpawnScript : MonoBehaviour {
 
 		if(type != curType && curType != -1){
 			rocketControl.StopFire(curType);
-			new MessageProjectileSetLeave();
+			rocketControl._ProjectileSetLeave();
 		}
 		
 		if(enabled && curType == 3){

@@ -380,6 +380,30 @@ public class OptionScript : MonoBehaviour
                 else
                     StartCoroutine( WebServerUpdate(1) );
             }
+
+            if( GUI.Button(new Rect(330, 106, 140, 45), "", GuiStyleRank_Face) )
+            {
+                audio.Play();
+                if( Config.enableNetwork == false )
+                    new MessageSetPopup("ANSWER_NETWORK_ENABLE_FACEBOOK", string.Empty);
+                else
+                    new MessageOpenFaceBook();
+            }
+
+            if( GUI.Button(new Rect(330, 156, 140, 45), "", GuiStyleRank_Twit) )
+            {
+                audio.Play();
+                if( Config.enableNetwork == false )
+                    new MessageSetPopup("ANSWER_NETWORK_ENABLE_TWITTER", string.Empty);
+                else
+                    new MessageOpenTwitter();
+            }
+
+            if( GUI.Button(new Rect(330, 206, 140, 45), "", GuiStyleRank_Mail) )
+            {
+                audio.Play();
+                EMailUpdate();
+            }
         }
     }
 

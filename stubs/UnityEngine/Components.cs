@@ -47,12 +47,21 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minSize, maxSize, minEmission, maxEmission;
+		public float minSize, maxSize, minEmission, maxEmission, minEnergy, maxEnergy;
 	}
 
 	public class ParticleAnimator : Component
 	{
 		public Vector3 force;
+		// A one-shot effect: its object is destroyed once its particles have lived out (the emitter's maxEnergy seconds).
+		public bool autodestruct;
+		float since = -1;
+		internal bool Expired()
+		{
+			if (since < 0) since = Time.time;
+			ParticleEmitter e = GetComponent<ParticleEmitter>();
+			return autodestruct && Time.time - since >= (e ? e.maxEnergy : 0);
+		}
 	}
 
 	public class AnimationState
@@ -126,11 +135,8 @@ namespace UnityEngine
 			return new Rect(minX, minY, maxX - minX, maxY - minY);
 		}
 
-		internal bool Overlaps(Collider other)
-		{
-			Rect a = Bounds(), b = other.Bounds();
-			return a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
-		}
+		internal bool Overlaps(Collider other) => Overlaps(Bounds(), other.Bounds());
+		internal static bool Overlaps(Rect a, Rect b) => a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
 	}
 
 	// An orthographic side-on camera: `orthographicSize` world units are half the screen's height.

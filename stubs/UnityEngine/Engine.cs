@@ -63,14 +63,16 @@ namespace UnityEngine
 			Call(mb, "Awake");
 		}
 
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static MethodInfo Method(object target, string name)
 		{
+			if (methods.TryGetValue((target.GetType(), name), out MethodInfo found)) return found;
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				MethodInfo m = t.GetMethods(All | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-				if (m != null) return m;
+				if (m != null) return methods[(target.GetType(), name)] = m;
 			}
-			return null;
+			return methods[(target.GetType(), name)] = null;
 		}
 
 		static void Call(MonoBehaviour mb, string name, object arg = null) => Invoke(mb, name, arg);
@@ -148,16 +150,18 @@ namespace UnityEngine
 				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
 			if (Time.timeScale > 0)
 			{
-				foreach (MonoBehaviour mb in Behaviours(true)) Call(mb, "FixedUpdate");
+				foreach (MonoBehaviour mb in Behaviours(true)) if (mb.started) Call(mb, "FixedUpdate");
 				Physics(Time.deltaTime);
 			}
-			foreach (MonoBehaviour mb in Behaviours(true)) Call(mb, "Update");
+			foreach (MonoBehaviour mb in Behaviours(true)) if (mb.started) Call(mb, "Update");
 			RunCoroutines();
-			foreach (MonoBehaviour mb in Behaviours(true)) Call(mb, "LateUpdate");
+			foreach (MonoBehaviour mb in Behaviours(true)) if (mb.started) Call(mb, "LateUpdate");
 			GUI.BeginFrame();
 			foreach (MonoBehaviour mb in Behaviours(true).OrderBy(b => GUI.DepthOf(b)).ToList())
 				if (mb && mb.enabled) GUI.Draw(mb);
 			GUI.EndFrame();
+			foreach (GameObject go in objects.ToArray())
+				if (go.GetComponent<ParticleAnimator>() is ParticleAnimator pa && pa.Expired()) Object.Destroy(go);
 			DestroyPending();
 			Input.EndFrame();
 			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadLevel(level); }
@@ -196,9 +200,10 @@ namespace UnityEngine
 			}
 			var colliders = objects.Where(g => g.activeInHierarchy).Select(g => g.collider).Where(c => c && c.enabled).ToList();
 			var now = new HashSet<(Collider, Collider)>();
+			Rect[] bounds = colliders.Select(c => c.Bounds()).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
-					if (colliders[i].Overlaps(colliders[j])) now.Add((colliders[i], colliders[j]));
+					if (Collider.Overlaps(bounds[i], bounds[j])) now.Add((colliders[i], colliders[j]));
 			foreach (var pair in now)
 				Trigger(pair, contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
 			foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())

@@ -94,7 +94,7 @@ namespace UnityEngine
 			var rect = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
 			controls.Add(new Control { kind = kind, text = text ?? "", style = style?.name ?? "", rect = rect, owner = owner });
 			sequence++;
-			if (clickTaken || !enabled || Input.click == null || !rect.Contains(Input.click.Value)) return false;
+			if (clickTaken || !enabled || kind == "Box" || kind == "Label" || Input.click == null || !rect.Contains(Input.click.Value)) return false;
 			clickTaken = true;
 			return true;
 		}

@@ -47,7 +47,7 @@ public static class TwitterBinding
 	public static void login(string username, string password)
 	{
 		TwitterBinding.username = username;
-		Console.WriteLine("[twitter] logged in: " + username);
+		Engine.Print("[twitter] logged in: " + username);
 		SocialAnswer.Send("TwitterPost");
 	}
 
@@ -63,7 +63,7 @@ public static class TwitterBinding
 
 	public static void postStatusUpdate(string status)
 	{
-		Console.WriteLine("[twitter] posted: " + status);
+		Engine.Print("[twitter] posted: " + status);
 		SocialAnswer.Send("TwitterSendSuccessPopupCall");
 	}
 }
@@ -84,12 +84,12 @@ public static class FacebookBinding
 	public static void login()
 	{
 		loggedIn = true;
-		Console.WriteLine("[facebook] logged in");
+		Engine.Print("[facebook] logged in");
 	}
 
 	public static void postMessageWithLinkAndLinkToImage(string message, string link, string linkName, string linkToImage, string caption)
 	{
-		Console.WriteLine("[facebook] posted: " + message + " | " + link + " | " + linkName + " | " + linkToImage + " | " + caption);
+		Engine.Print("[facebook] posted: " + message + " | " + link + " | " + linkName + " | " + linkToImage + " | " + caption);
 		SocialAnswer.Send("FaceBookSendSuccessPopupCall");
 	}
 }

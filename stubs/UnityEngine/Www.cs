@@ -43,6 +43,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone => task.IsCompleted;
+		// The frames don't wait on the network: the answer is awaited (up to the timeout) where the game first asks for it.
+		public bool isDone => task.Wait(client.Timeout) || task.IsCompleted;
 	}
 }

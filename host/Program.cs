@@ -66,7 +66,8 @@ public static class Program
 		var lines = new System.Collections.Generic.List<string>
 		{
 			$"level {Application.loadedLevelName}  time {Time.timeSinceLevelLoad:0.0}  score {GameGlobal.gameScore}  life {(rocket ? rocket.property.lifeCount : 0):0}/{GameGlobal.maxHPGage:0}" +
-			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}"
+			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}" +
+			(rocket ? $"  rocket {rocket.transform.position.x:0.00}, {rocket.transform.position.y:0.00}" : "")
 		};
 		foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
 			if (text.enabled && text.text != "") lines.Add($"text {text.name}: {text.text}");

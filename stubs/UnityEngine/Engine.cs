@@ -38,6 +38,7 @@ namespace UnityEngine
 			finally { loading = false; }
 			foreach (GameObject go in objects.ToArray())
 				if (!before.Contains(go) && go.transform.parent is null) go.AddToScene();
+			DestroyPending();
 		}
 
 		// Marks a host-built object as a prefab: a template that is not in the scene.

@@ -10,8 +10,8 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		string level = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "GameScene";
 		int mac = Array.IndexOf(args, "--mac");
+		string level = args.Where((a, i) => !a.StartsWith("--") && i != mac + 1).FirstOrDefault() ?? "GameScene";
 		Level.Register();
 		Engine.LoadLevel(level);
 		if (mac >= 0 && mac + 1 < args.Length)
@@ -28,15 +28,15 @@ public static class Program
 		switch (words[0])
 		{
 			case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Frame)); break;
-			case "press": Input.Press(rest); Frames(1); Input.Release(rest); break;
+			case "press": Input.Press(rest); Frames(1); Input.Release(rest); Frames(1); break;
 			case "hold": Input.Press(rest); break;
 			case "release": Input.Release(rest); break;
 			case "click":
 				string[] xy = rest.Split(' ');
 				Input.Click(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-				Frames(1);
+				Frames(2);
 				break;
-			case "type": Input.typed = rest; Frames(1); break;
+			case "type": Input.typed = rest; Frames(2); break;
 			case "show": Console.WriteLine(Screen()); break;
 			case "focus": Broadcast("OnApplicationFocus", rest == "on"); break;
 			case "app": Broadcast("OnApplicationPause", rest == "pause"); break;
@@ -69,10 +69,30 @@ public static class Program
 			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}" +
 			(rocket ? $"  rocket {rocket.transform.position.x:0.00}, {rocket.transform.position.y:0.00}" : "")
 		};
+		lines.Add("digits: " + string.Join("  ", new MonoBehaviour[] { gui ? gui.gameScore.GetComponent<GameScoreScript>() : null, gui ? gui.comboObject.GetComponent<GameComboScript>() : null,
+			gui ? gui.comboBonusText.GetComponent<ComboBonusTextScript>() : null, gui ? gui.rankTextObject.GetComponent<RankTextScript>() : null }
+			.Where(script => script).Select(script => script.name + " " + Digits(script))));
+		var shown = new System.Collections.Generic.List<string>();
+		foreach (SpriteManager sprites in UnityEngine.Object.FindObjectsOfType(typeof(SpriteManager)))
+			foreach (Sprite sprite in sprites.sprites)
+				if (!sprite.hidden && sprite.client && sprite.client.activeInHierarchy && !shown.Contains(sprite.client.name)) shown.Add(sprite.client.name);
+		lines.Add("sprites: " + string.Join(", ", shown));
 		foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
 			if (text.enabled && text.text != "") lines.Add($"text {text.name}: {text.text}");
 		foreach (GUI.Control control in GUI.lastFrame)
 			lines.Add(control.ToString());
 		return string.Join(Environment.NewLine, lines);
+	}
+
+	// The digits a number script shows in its sprites, read back through its own numberUV table.
+	public static string Digits(MonoBehaviour script)
+	{
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		var uv = (Vector2[])script.GetType().GetField("numberUV", flags).GetValue(script);
+		var sprites = (Sprite[])script.GetType().GetField("numberSprite", flags).GetValue(script);
+		string digits = "";
+		foreach (Sprite sprite in sprites ?? new Sprite[0])
+			if (!sprite.hidden) digits += Array.FindIndex(uv, v => v.x == sprite.lowerLeftUV.x && v.y == sprite.lowerLeftUV.y);
+		return digits == "" ? "-" : digits;
 	}
 }

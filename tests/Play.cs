@@ -49,17 +49,8 @@ public static class Play
 	public static void Seconds(float s) => Program.Frames((int)Math.Round(s * 60));
 	public static void Do(params string[] commands) { foreach (string c in commands) Program.Run(c); }
 
-	// The digits a number script shows in its sprites, read back through its own numberUV table.
-	public static string Digits(MonoBehaviour script)
-	{
-		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		var uv = (Vector2[])script.GetType().GetField("numberUV", flags).GetValue(script);
-		var sprites = (Sprite[])script.GetType().GetField("numberSprite", flags).GetValue(script);
-		string digits = "";
-		foreach (Sprite sprite in sprites)
-			if (!sprite.hidden) digits += Array.FindIndex(uv, v => v.x == sprite.lowerLeftUV.x && v.y == sprite.lowerLeftUV.y);
-		return digits;
-	}
+	// The digits a number script shows, "" when none.
+	public static string Digits(MonoBehaviour script) => Program.Digits(script).Trim('-');
 
 	public static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 }

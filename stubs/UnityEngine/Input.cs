@@ -26,9 +26,9 @@ namespace UnityEngine
 		{
 			down.Clear();
 			reset = false;
+			typed = null;
 			if (click != null) { click = null; held.Remove("mouse 0"); }
 		}
-		public static HashSet<string> oneFrame = new HashSet<string>();
 
 		public static bool GetKey(string key) => !reset && held.Contains(key);
 		public static bool GetKeyDown(string key) => !reset && down.Contains(key);

@@ -11,7 +11,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		int mac = Array.IndexOf(args, "--mac");
-		string level = args.Where((a, i) => !a.StartsWith("--") && i != mac + 1).FirstOrDefault() ?? "GameScene";
+		string level = args.Where((a, i) => !a.StartsWith("--") && (mac < 0 || i != mac + 1)).FirstOrDefault() ?? "GameScene";
 		Level.Register();
 		Engine.LoadLevel(level);
 		if (mac >= 0 && mac + 1 < args.Length)

@@ -109,12 +109,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float mass = 1;
-		public bool isKinematic;
-		bool sleeping;
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedStep; sleeping = false; }
-		public bool IsSleeping() => sleeping;
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
+		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedStep; }
+		// A body at rest sleeps; a force or a velocity wakes it.
+		public bool IsSleeping() => velocity == Vector3.zero;
+		public void WakeUp() { }
 	}
 
 	// A box, tested in x and y (the game is side-on).
@@ -162,7 +160,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, timeScale = 1, realtimeSinceStartup;
+		public static float deltaTime, time, timeScale = 1;
 		public static int frameCount;
 		internal static float levelLoadTime;
 		public static float timeSinceLevelLoad => time - levelLoadTime;

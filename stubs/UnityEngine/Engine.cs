@@ -106,7 +106,6 @@ namespace UnityEngine
 				case null: return true;
 				case float until: return Time.time >= until;
 				case WWW www: return www.isDone;
-				case Coroutine co: return co.done;
 				default: return true;
 			}
 		}
@@ -146,7 +145,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += dt;
 			foreach (MonoBehaviour mb in Behaviours(true))
 				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
 			if (Time.timeScale > 0)
@@ -196,7 +194,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 			{
 				Rigidbody rb = go.rigidbody;
-				if (!go.activeInHierarchy || !rb || rb.isKinematic) continue;
+				if (!go.activeInHierarchy || !rb) continue;
 				if (rb.velocity != Vector3.zero) go.transform.position += rb.velocity * dt;
 			}
 			var colliders = objects.Where(g => g.activeInHierarchy).Select(g => g.collider).Where(c => c && c.enabled).ToList();

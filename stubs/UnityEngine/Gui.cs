@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 
 	public class GUIStyle

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public static bool GetKey(string key) => !reset && held.Contains(key);
 		public static bool GetKeyDown(string key) => !reset && down.Contains(key);
-		public static bool GetMouseButton(int button) => GetKey("mouse " + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown("mouse " + button);
 		public static bool GetButton(string name) => name == "Fire1" && (GetKey("mouse 0") || GetKey("left ctrl"));
 		public static bool GetButtonDown(string name) => name == "Fire1" && (GetKeyDown("mouse 0") || GetKeyDown("left ctrl"));

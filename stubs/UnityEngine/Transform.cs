@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine's Transform: local position, rotation and scale under a parent chain.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -27,8 +24,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root => parentTransform is null ? this : parentTransform.root;
-		public int childCount => children.Count;
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
@@ -50,25 +45,16 @@ namespace UnityEngine
 			set => rotation = Quaternion.Euler(value);
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get => localRotation.eulerAngles;
-			set => localRotation = Quaternion.Euler(value);
-		}
-
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-		public void Translate(Vector3 v) => Translate(v, Space.Self);
-		public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+		// Along the object's own axes.
+		public void Translate(Vector3 v) => position += rotation * v;
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
 		public Transform Find(string path)
 		{

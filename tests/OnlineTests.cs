@@ -14,7 +14,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void LiveRankShowsTheRankAndNextScoreAndMovesAsEntriesArePassed()
+	public void LiveRankShowsTheRankAndNextScoreMovesAsEntriesArePassedAndHidesOffline()
 	{
 		Play.Server("top 5000", "mid 60", "low 30");
 		Play.Start();
@@ -27,6 +27,10 @@ public class OnlineTests
 		Assert.Equal(2, gui.myRank);
 		Assert.Equal("2", Play.Digits(Play.Find<RankTextScript>()));
 		Assert.Equal(5000, gui.nextRankScore);
+		Config.enableNetwork = false;
+		new MessageNetworkStateChange();
+		Play.Seconds(0.1f);
+		Assert.Equal("", Play.Digits(Play.Find<RankTextScript>()));
 	}
 
 	[Fact]

@@ -54,11 +54,7 @@ public partial class Level
 		high.particles = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject p = Obj("HighScoreParticle" + (i + 1));
-			Add<ParticleEmitter>(p).maxEnergy = 1.5f;
-			Add<ParticleAnimator>(p).autodestruct = true;
-			Add<ParticleRenderer>(p);
-			high.particles[i] = Prefab(p.transform);
+			high.particles[i] = Prefab(AddParticles(Obj("HighScoreParticle" + (i + 1)), 1.5f).transform);
 		}
 		GameObject readyObj = Obj("ReadyText", 0, 2, -6);
 		var ready = Add<ReadyTextScript>(readyObj);

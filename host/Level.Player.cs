@@ -7,21 +7,8 @@ public partial class Level
 	{
 		Quaternion facing = Quaternion.Euler(90, 180, 0);
 
-		GameObject Particles(string name, float x = 0, float y = 0, float z = 0, Transform parent = null)
-		{
-			GameObject go = Obj(name, x, y, z, parent);
-			Add<ParticleEmitter>(go);
-			Add<ParticleAnimator>(go);
-			Add<ParticleRenderer>(go);
-			return go;
-		}
-		Transform Effect(string name)
-		{
-			GameObject go = Particles(name);
-			go.GetComponent<ParticleAnimator>().autodestruct = true;
-			go.GetComponent<ParticleEmitter>().maxEnergy = 1;
-			return Prefab(go).transform;
-		}
+		GameObject Particles(string name, float x = 0, float y = 0, float z = 0, Transform parent = null) => AddParticles(Obj(name, x, y, z, parent));
+		Transform Effect(string name) => Prefab(AddParticles(Obj(name), 1)).transform;
 		GameObject Plane(string name, float x, float y, float z, Transform parent = null)
 		{
 			GameObject go = Obj(name, x, y, z, parent);

@@ -76,9 +76,9 @@ public partial class Level
 
 		// Turtle explosions, silent and with sound.
 		GameObject explosion = Obj("TurtleExplosion");
-		WorldParticles(explosion, 1);
+		AddParticles(explosion, 1);
 		GameObject explosionSound = Obj("TurtleExplosionWithSound");
-		WorldParticles(explosionSound, 1);
+		AddParticles(explosionSound, 1);
 		Add<AudioSource>(explosionSound);
 		Add<ExplosionScript>(explosionSound);
 
@@ -139,7 +139,7 @@ public partial class Level
 		if (xmas)
 		{
 			GameObject snow = Obj("Snow", 0, 9, 0);
-			WorldParticles(snow);
+			AddParticles(snow);
 			Add<SnowEffectScript>(snow);
 		}
 
@@ -163,13 +163,5 @@ public partial class Level
 	{
 		Add<Renderer>(go);
 		return go.transform;
-	}
-
-	// Particles; a one-shot effect (life > 0) goes away when its particles have lived out.
-	static void WorldParticles(GameObject go, float life = 0)
-	{
-		Add<ParticleEmitter>(go).maxEnergy = life;
-		Add<ParticleAnimator>(go).autodestruct = life > 0;
-		Add<ParticleRenderer>(go);
 	}
 }

@@ -73,6 +73,15 @@ public partial class Level
 		return c;
 	}
 
+	// Particles; a one-shot effect (life > 0) goes away when its particles have lived out.
+	public static GameObject AddParticles(GameObject go, float life = 0)
+	{
+		Add<ParticleEmitter>(go).maxEnergy = life;
+		Add<ParticleAnimator>(go).autodestruct = life > 0;
+		Add<ParticleRenderer>(go);
+		return go;
+	}
+
 	public static T Prefab<T>(T obj) where T : UnityEngine.Object => Engine.Prefab(obj);
 	public static Texture2D Tex(string name) => new Texture2D(name);
 	public static AudioClip Clip(string name) => new AudioClip(name);

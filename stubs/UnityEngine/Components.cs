@@ -133,7 +133,6 @@ namespace UnityEngine
 			return new Rect(minX, minY, maxX - minX, maxY - minY);
 		}
 
-		internal bool Overlaps(Collider other) => Overlaps(Bounds(), other.Bounds());
 		internal static bool Overlaps(Rect a, Rect b) => a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
 	}
 

@@ -29,6 +29,7 @@ public partial class Level
 		bonus.BonusTextPlane = Obj("BonusTextPlane", -2.5f, 0, 0, bonusObj.transform).transform;
 		bonus.plusObject = Obj("BonusPlus", 0, 0, 0, bonusObj.transform).transform;
 		bonus.bonusCount = GuiDigits("BonusDigit", 4, 0.6f, 0.45f, bonusObj.transform);
+		bonus.comboTextEffectPrefab = Prefab(AddParticles(Obj("ComboTextEffect"), 1)).transform;
 
 		// Live rank: text, digits, infinity, next rank's score and the linking animation.
 		GameObject rankObj = Obj("RankText", 2.5f, 7.7f, -5);
@@ -116,7 +117,6 @@ public partial class Level
 		AudioSource bgm = Add<AudioSource>(soundObj);
 		bgm.clip = Clip(xmas ? "BGM_Xmas" : "BGM_Main");
 		bgm.loop = true;
-		bgm.playOnAwake = true;
 
 		// Prefabs: an obstacle's score text, and the rank sign with its score and nick texts.
 		GameObject obstacleScore = Obj("ObstacleScore");

@@ -9,6 +9,7 @@ public partial class Level
 
 		GameObject Particles(string name, float x = 0, float y = 0, float z = 0, Transform parent = null) => AddParticles(Obj(name, x, y, z, parent));
 		Transform Effect(string name) => Prefab(AddParticles(Obj(name), 1)).transform;
+		Transform ItemEffect(string name) => Add<BonusItemEffectParticleScript>(Effect(name).gameObject).transform;
 		GameObject Plane(string name, float x, float y, float z, Transform parent = null)
 		{
 			GameObject go = Obj(name, x, y, z, parent);
@@ -202,8 +203,8 @@ public partial class Level
 			multiply2MarkObject = multiply2.transform, multiply3MarkObject = multiply3.transform,
 			multiplyWeaponMarkObject = Mark<MultiplyWeaponItemScript>("MultiplyWeaponMark").transform,
 			explosionPrefab = explosion, damageSparkPrefab = Effect("DamageSpark"),
-			treasureGetEffect = Effect("TreasureGetEffect"), itemGetEffect_Normal = Effect("ItemGetEffect_Normal"),
-			itemGetEffect_20Combo = Effect("ItemGetEffect_20Combo"), bigCandyGetEffect = Effect("BigCandyGetEffect"),
+			treasureGetEffect = Effect("TreasureGetEffect"), itemGetEffect_Normal = ItemEffect("ItemGetEffect_Normal"),
+			itemGetEffect_20Combo = ItemEffect("ItemGetEffect_20Combo"), bigCandyGetEffect = Effect("BigCandyGetEffect"),
 			rpgDropPrefab = Drop("RPGDrop"), machineGunDropPrefab = Drop("MachineGunDrop"), laserDropPrefab = Drop("LaserDrop"),
 			blackHolePrefab = Prefab(hole).transform
 		};

@@ -7,6 +7,8 @@ using UnityEngine;
 public static class Program
 {
 	const float Frame = 1f / 60;
+	// A paused app runs no frames until it resumes.
+	static bool appPaused;
 
 	public static void Main(string[] args)
 	{
@@ -39,7 +41,7 @@ public static class Program
 			case "type": Input.typed = rest; Frames(2); break;
 			case "show": Console.WriteLine(Screen()); break;
 			case "focus": Broadcast("OnApplicationFocus", rest == "on"); break;
-			case "app": Broadcast("OnApplicationPause", rest == "pause"); break;
+			case "app": appPaused = rest == "pause"; Broadcast("OnApplicationPause", appPaused); break;
 			case "banner": if (rest == "on") new MessageBannerEnable(); else new MessageBannerDisable(); break;
 			case "quit": Engine.quit = true; break;
 			case "": break;
@@ -49,7 +51,7 @@ public static class Program
 
 	public static void Frames(int n)
 	{
-		for (int i = 0; i < n && !Engine.quit; i++) Engine.Step(Frame);
+		for (int i = 0; i < n && !Engine.quit && !appPaused; i++) Engine.Step(Frame);
 	}
 
 	static void Broadcast(string message, bool value)
@@ -58,7 +60,7 @@ public static class Program
 			Engine.Invoke(mb, message, value);
 	}
 
-	// The screen as text: the game's state, the enabled GUI texts, and the GUI controls of the last frame.
+	// The screen as text: the game's state, the visible sprites and renderers, the playing sounds, the enabled GUI texts and textures, and the GUI controls of the last frame.
 	public static string Screen()
 	{
 		var rocket = (RocketControlScript)UnityEngine.Object.FindObjectOfType(typeof(RocketControlScript));
@@ -67,7 +69,8 @@ public static class Program
 		{
 			$"level {Application.loadedLevelName}  time {Time.timeSinceLevelLoad:0.0}  score {GameGlobal.gameScore}  life {(rocket ? rocket.property.lifeCount : 0):0}/{GameGlobal.maxHPGage:0}" +
 			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}" +
-			(rocket ? $"  rocket {rocket.transform.position.x:0.00}, {rocket.transform.position.y:0.00}" : "")
+			(rocket ? $"  rocket {rocket.transform.position.x:0.00}, {rocket.transform.position.y:0.00}" : "") +
+			(Camera.main ? $"  camera {Camera.main.transform.position.x:0.00}, {Camera.main.transform.position.y:0.00}" : "")
 		};
 		lines.Add("digits: " + string.Join("  ", new MonoBehaviour[] { gui ? gui.gameScore.GetComponent<GameScoreScript>() : null, gui ? gui.comboObject.GetComponent<GameComboScript>() : null,
 			gui ? gui.comboBonusText.GetComponent<ComboBonusTextScript>() : null, gui ? gui.rankTextObject.GetComponent<RankTextScript>() : null }
@@ -77,8 +80,17 @@ public static class Program
 			foreach (Sprite sprite in sprites.sprites)
 				if (!sprite.hidden && sprite.client && sprite.client.activeInHierarchy && !shown.Contains(sprite.client.name)) shown.Add(sprite.client.name);
 		lines.Add("sprites: " + string.Join(", ", shown));
+		lines.Add("renderers: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled)
+			.Select(r => r.name + (r.material.mainTexture ? $" ({r.material.mainTexture.name})" : "") + (r.material.color != Color.white ? " " + r.material.color : ""))));
+		lines.Add("audio: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.isPlaying)
+			.Select(a => $"{a.name} {a.clip?.name} {a.volume:0.##}")));
 		foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
 			if (text.enabled && text.text != "") lines.Add($"text {text.name}: {text.text}");
+		foreach (GUITexture texture in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture)))
+		{
+			Rect r = texture.screenRect;
+			if (texture.enabled) lines.Add($"texture {texture.name}: {texture.texture?.name} {new Rect(r.x, UnityEngine.Screen.height - r.y - r.height, r.width, r.height)}");
+		}
 		foreach (GUI.Control control in GUI.lastFrame)
 			lines.Add(control.ToString());
 		return string.Join(Environment.NewLine, lines);

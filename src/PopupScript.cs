@@ -246,8 +246,8 @@ public class PopUpScript : MonoBehaviour
 					{
 						audio.Play ();
 						SetEnable (false);
-						new MessageRegisterScore();
 						new MessageGameOver();
+						new MessageRegisterScore();
 					}
 					if (GUI.Button (new Rect (260, 195, 140, 45), string.Empty, popupCancelButtonStyle)) 
 					{

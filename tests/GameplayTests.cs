@@ -10,6 +10,7 @@ public class GameplayTests : System.IDisposable
 	static RocketControlScript Rocket => Play.Find<RocketControlScript>();
 	static T[] All<T>() where T : Object => (T[])Object.FindObjectsOfType(typeof(T));
 	static ObstacleScript[] Turtles() => All<ObstacleScript>().Where(t => t.enabled && t.bEnable).ToArray();
+	static string[] Sprites() => Program.Screen().Split('\n').Single(line => line.StartsWith("sprites: "))["sprites: ".Length..].Split(", ");
 	static string Emotion() => Play.Find<EmotionScript>().renderer.material.mainTexture.name;
 	static T Private<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
 
@@ -171,6 +172,7 @@ public class GameplayTests : System.IDisposable
 		Hover(1);
 		Assert.Empty(Turtles());
 		Assert.True(GameGlobal.speed > 12);
+		Assert.Contains("BoosterGageBar", Sprites());
 		Assert.True(Within(15, () => GameGlobal.boosterGage == 0));
 		Hover(1.5f);
 		Assert.True(GameGlobal.speed < 8);

@@ -34,14 +34,18 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void RegistrationKeepsRankNickAndScore()
+	public void ThePopupsOkAfterANewBestRegistersThatBestAndKeepsRankNickAndScore()
 	{
 		RankServer server = Play.Server("top 5000");
 		server.Answer("/html/member/join.php", new System.Collections.Generic.Dictionary<string, string> { ["Gamename"] = "RocketFly", ["d_num"] = "AA:BB", ["d_idx"] = "55", ["nick"] = "bunny" });
 		Play.Start();
 		Config.MACAddress = "AA:BB";
-		Config.score.scoreArray[0] = 700;
-		Register();
+		Config.score.scoreArray[0] = 116;
+		Play.Find<GameGuiScript>().score = 700;
+		new MessageSetPopup("ANSWER_REGISTER_WEB_HIGHSCORE", string.Empty);
+		Play.Seconds(0.1f);
+		Play.Do("click 422 441");
+		Play.Seconds(0.1f);
 		Assert.Equal(2, Config.webScoreInfo.rank);
 		Assert.Equal("bunny", Config.webScoreInfo.nickName);
 		Assert.Equal(700, Config.webScoreInfo.score);

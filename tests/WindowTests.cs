@@ -93,7 +93,9 @@ public class WindowTests
 		Assert.Equal(0, Time.timeScale);
 		Click("GuiStyleResume");
 		Assert.False(pause.enabled);
-		Play.Do("app pause", "app resume");
+		Play.Do("app pause", "wait 1");
+		Assert.Equal(0, Time.timeScale);
+		Play.Do("app resume");
 		Play.Seconds(0.05f);
 		Assert.True(pause.enabled);
 	}

@@ -20,6 +20,7 @@ public class Sprite
 	{
 		this.width = width;
 		this.height = height;
+		hidden = width == 0 || height == 0;
 	}
 
 	public void SetColor(Color color)

@@ -65,12 +65,13 @@ public static class Program
 	{
 		var rocket = (RocketControlScript)UnityEngine.Object.FindObjectOfType(typeof(RocketControlScript));
 		var gui = (GameGuiScript)UnityEngine.Object.FindObjectOfType(typeof(GameGuiScript));
+		Camera camera = Camera.main;
 		var lines = new System.Collections.Generic.List<string>
 		{
 			$"level {Application.loadedLevelName}  time {Time.timeSinceLevelLoad:0.0}  score {GameGlobal.gameScore}  life {(rocket ? rocket.property.lifeCount : 0):0}/{GameGlobal.maxHPGage:0}" +
 			$"  booster {GameGlobal.boosterGage:0}/{GameGlobal.maxBoosterGage:0}  speed {GameGlobal.speed:0.0}  combo {(gui ? gui.comboCount : 0)}  x{GameGlobal.scoreMultiply:0.#}" +
 			(rocket ? $"  rocket {rocket.transform.position.x:0.00}, {rocket.transform.position.y:0.00}" : "") +
-			(Camera.main ? $"  camera {Camera.main.transform.position.x:0.00}, {Camera.main.transform.position.y:0.00}" : "")
+			(camera ? $"  camera {camera.transform.position.x:0.00}, {camera.transform.position.y:0.00}" : "")
 		};
 		lines.Add("digits: " + string.Join("  ", new MonoBehaviour[] { gui ? gui.gameScore.GetComponent<GameScoreScript>() : null, gui ? gui.comboObject.GetComponent<GameComboScript>() : null,
 			gui ? gui.comboBonusText.GetComponent<ComboBonusTextScript>() : null, gui ? gui.rankTextObject.GetComponent<RankTextScript>() : null }

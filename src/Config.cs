@@ -196,7 +196,7 @@ public class Config : MonoBehaviour
 		UnityEngine.Debug.Log("Reset Data");
 		Config.sound.isBGM = true;
 		Config.sound.isSE = true;
-		Config.sound.soundVolume = 5f;
+		Config.sound.soundVolume = 0.5f;
 		for(int i = 0; i < 10; i = checked(i + 1))
 		{
 			Config.score.nameArray[i] = string.Empty;

@@ -227,7 +227,7 @@ public class CreateObstacle : MonoBehaviour
 						newPos.y = newY;
 						obstacleArray[i].position = newPos;
 		
-						obstacleScriptArray[i].SetType((int)obstacleTypeListArray[UnityEngine.Random.Range(0, obstacleTypeListArrayCount - 1)]);
+						obstacleScriptArray[i].SetType((int)obstacleTypeListArray[UnityEngine.Random.Range(0, obstacleTypeListArrayCount)]);
 						obstacleScriptArray[i].StartCoroutine(obstacleScriptArray[i].SetEnable(true));
 						obstacleScriptArray[i].SetSpeedStep(addSpeedStepObstcle);
 						break;

@@ -47,6 +47,7 @@ public class HighScoreTextScript : MonoBehaviour {
 			//イベント通知
 			this.particleEvent = true;
 			this.StartParticleEffect();
+			this.particleIdx++;
 		}
 		
 		if( this.particleEvent && this.particleIdx<this.particles.Length ){

@@ -81,6 +81,7 @@ public class ItemScript : MonoBehaviour
 			break;
 		case "Multiply":
 			if(itemEnable){
+				renderer.enabled = true;
 				
 				localTime += Time.deltaTime;
 				if(localTime > 15){

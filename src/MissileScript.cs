@@ -13,9 +13,11 @@ public class MissileScript : MonoBehaviour {
 	private float rotVal;
 	
 	private Vector3 moveForce;
+	private Quaternion originalRotation;
 	
 	// Use this for initialization
 	public virtual void  Start (){
+		originalRotation = transform.rotation;
 		renderer.enabled = false;
 		enabled = false;
 	}
@@ -24,6 +26,7 @@ public class MissileScript : MonoBehaviour {
 		addSpeed = 0;
 		transform.position = pos;
 		rotVal = rotationValue;
+		transform.rotation = originalRotation;
 		
 		renderer.enabled = true;
 		enabled = true;

@@ -43,6 +43,7 @@ public class PopUpScript : MonoBehaviour
 	void _SetPopup(MessageSetPopup msg)
 	{
 		SetEnable (true);
+		waitingTime = Time.realtimeSinceStartup;
 
  		if(msg.type == "FIRST_RUN") 
 		{
@@ -328,18 +329,14 @@ public class PopUpScript : MonoBehaviour
 					}
 					break;
  				case POPUP_MODE.FACEBOOK_SENDING:
-					++waitingTime;
-					
-					if(waitingTime > 7.5f*60.0f) 
+					if(Time.realtimeSinceStartup - waitingTime > 7.5f) 
 					{
 						waitingTime = 0.0f;
 						SetEnable (false);
 					}
 					break;
 				case POPUP_MODE.TWITTER_SENDING:
-					++waitingTime;
-					
-					if(waitingTime > 7.5f*60.0f) 
+					if(Time.realtimeSinceStartup - waitingTime > 7.5f) 
 					{
 						waitingTime = 0.0f;
 

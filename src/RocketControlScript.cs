@@ -753,6 +753,7 @@ public class RocketControlScript : MonoBehaviour
 		var i=0;
 		var j = 0;
 		var count = 0;
+		var lastEquip = projectileEquip;
 		
 		for(i=0;i<treasureArray.Length;i++)
 		{
@@ -1018,6 +1019,9 @@ public class RocketControlScript : MonoBehaviour
 				multiplyWeaponScript.SetDisable();
 				break;
 		}
+		
+		if(lastEquip != ItemType.None && lastEquip != projectileEquip)
+		treasureArray[(int)lastEquip].percentage = originalTreasurePercentage[(int)lastEquip];
 		
 		if(projectileEquip != ItemType.None)
 		treasureArray[(int)projectileEquip].percentage = 1;

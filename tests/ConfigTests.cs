@@ -34,6 +34,8 @@ public class ConfigTests
 		Assert.Equal("Rabbit", Config.score.nameArray[0]);
 		Assert.Equal(120, Config.score.lastScore);
 		Assert.Equal(3, Config.webScoreInfo.rank);
+		config.ResetAllData();
+		Assert.Equal(0.5f, Config.sound.soundVolume);
 		Object.Destroy(config.gameObject);
 	}
 

@@ -227,6 +227,17 @@ public class GameplayTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AChestWeaponTakingOverTheSameKindOfFireGivesTheFirstItsChanceBack()
+	{
+		RocketControlScript rocket = Run();
+		OpenChest(ItemType.Missile);
+		Assert.Equal(1, rocket.treasureArray[(int)ItemType.Missile].percentage);
+		OpenChest(ItemType.Missile_2X);
+		Assert.Equal(10, rocket.treasureArray[(int)ItemType.Missile].percentage);
+		Assert.Equal(1, rocket.treasureArray[(int)ItemType.Missile_2X].percentage);
+	}
+
+	[Fact]
 	public void TheChestLifeAddsThirtyAndLuckyChanceFillsTheBooster()
 	{
 		RocketControlScript rocket = Run();

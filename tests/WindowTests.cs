@@ -226,6 +226,22 @@ public class WindowTests
 	}
 
 	[Fact]
+	public void ASendingPopupGivesUpAfterItsOwnSevenAndAHalfSeconds()
+	{
+		Play.Start();
+		new MessageSetPopup("TWITTER_SENDING", string.Empty);
+		Play.Seconds(5);
+		new MessageSetPopup("TWITTER_SEND_SUCCESS", string.Empty);
+		Play.Seconds(0.05f);
+		Click("popupOKButtonStyle");
+		new MessageSetPopup("TWITTER_SENDING", string.Empty);
+		Play.Seconds(7.4f);
+		Assert.Equal("Now twitting...", Popup());
+		Play.Seconds(0.2f);
+		Assert.Equal("Can't post your message", Popup());
+	}
+
+	[Fact]
 	public void SettingsAndTheTopTenAreBackAtTheNextStart()
 	{
 		Play.Start();

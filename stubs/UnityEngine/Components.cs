@@ -158,7 +158,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, timeScale = 1;
+		public static float deltaTime, time, timeScale = 1, realtimeSinceStartup;
 		public static int frameCount;
 		internal static float levelLoadTime;
 		public static float timeSinceLevelLoad => time - levelLoadTime;

@@ -145,6 +145,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Time.realtimeSinceStartup += dt;
 			foreach (MonoBehaviour mb in Behaviours(true))
 				if (!mb.started) { mb.started = true; Call(mb, "Start"); }
 			if (Time.timeScale > 0)

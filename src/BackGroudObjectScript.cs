@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using UnityScript.Lang;
 
 [Serializable]
 public class BackGroudObjectScript : MonoBehaviour
@@ -26,7 +24,7 @@ public class BackGroudObjectScript : MonoBehaviour
 	{
 		this.activeObjectIdx = -1;
 		this.curInfoIdx = 0;
-		this.sprite = new UnityScript.Lang.Array(20).ToBuiltin(typeof(Sprite)) as Sprite[];
+		this.sprite = new Sprite[20];
 		for(int i = 0; i < 10; i = checked(i + 1))
 		{
 			int j = i;

@@ -1,4 +1,3 @@
-using Boo.Lang;
 using UnityEngine;
 using System;
 
@@ -30,13 +29,13 @@ public class ComboBonusTextScript : MonoBehaviour {
 	float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
 	float z = -6.178497f;		Vector3 zPos = transform.position;		zPos.z = z;		transform.position = zPos;
 	
-				numberUV = (Vector2[])new UnityScript.Lang.Array(10).ToBuiltin(typeof(Vector2));
+				numberUV = new Vector2[10];
 	
 				for ( int i = 0; i < 10; i++ )
 		numberUV[i] = spriteManager.PixelCoordToUVCoord( 0 + i * 52, 60);
 	
 		
-				numberSprite = (Sprite[])new UnityScript.Lang.Array(bonusCount.Length).ToBuiltin(typeof(Sprite));
+				numberSprite = new Sprite[bonusCount.Length];
 		
 				for ( int i = 0; i < bonusCount.Length; i++ )		{
 			numberSprite[i] = spriteManager.AddSprite( bonusCount[i].gameObject, 0.4f, 1f, 0, 60, 52, 60, false );

@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Config : MonoBehaviour
@@ -31,8 +28,8 @@ public class Config : MonoBehaviour
 	public virtual void Start()
 	{
 		Messenger.instance.Listen("config", this);
-		Config.score.nameArray = new UnityScript.Lang.Array(10).ToBuiltin(typeof(string)) as string[];
-		Config.score.scoreArray = new UnityScript.Lang.Array(10).ToBuiltin(typeof(int)) as int[];
+		Config.score.nameArray = new string[10];
+		Config.score.scoreArray = new int[10];
 		Config.userName = "Default User";
 		this.LoadConfig();
 	}
@@ -93,13 +90,13 @@ public class Config : MonoBehaviour
 		}
 		for(int i = 0; i < 10; i = checked(i + 1))
 		{
-			if(PlayerPrefs.HasKey(RuntimeServices.op_Addition("RankName_RF", i)) == flag)
+			if(PlayerPrefs.HasKey("RankName_RF" + i) == flag)
 			{
-				Config.score.nameArray[i] = PlayerPrefs.GetString(RuntimeServices.op_Addition("RankName_RF", i));
+				Config.score.nameArray[i] = PlayerPrefs.GetString("RankName_RF" + i);
 			}
-			if(PlayerPrefs.HasKey(RuntimeServices.op_Addition("RankScore_RF", i)) == flag)
+			if(PlayerPrefs.HasKey("RankScore_RF" + i) == flag)
 			{
-				Config.score.scoreArray[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("RankScore_RF", i));
+				Config.score.scoreArray[i] = PlayerPrefs.GetInt("RankScore_RF" + i);
 			}
 		}
 		if(PlayerPrefs.HasKey("RankScore_LastScore_RF") == flag)
@@ -165,8 +162,8 @@ public class Config : MonoBehaviour
 		PlayerPrefs.SetInt("Network_Enable_RF", (Config.enableNetwork != flag) ? 0 : 1);
 		for(int i = 0; i < 10; i = checked(i + 1))
 		{
-			PlayerPrefs.SetString(RuntimeServices.op_Addition("RankName_RF", i), Config.score.nameArray[i]);
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("RankScore_RF", i), Config.score.scoreArray[i]);
+			PlayerPrefs.SetString("RankName_RF" + i, Config.score.nameArray[i]);
+			PlayerPrefs.SetInt("RankScore_RF" + i, Config.score.scoreArray[i]);
 		}
 		PlayerPrefs.SetInt("RankScore_LastScore_RF", Config.score.lastScore);
 		PlayerPrefs.SetString("UserName_RF", Config.userName);

@@ -1,4 +1,3 @@
-using Boo.Lang;
 using UnityEngine;
 using System;
 
@@ -18,13 +17,13 @@ public class GameComboScript : MonoBehaviour {
 		
 	
 		public virtual void Start () {
-		numberUV = (Vector2[])new UnityScript.Lang.Array(10).ToBuiltin(typeof(Vector2));
+		numberUV = new Vector2[10];
 		
 				for ( var i = 0; i < 10; i++ )
 		numberUV[i] = spriteManager.PixelCoordToUVCoord(0+i*73, 150);
 	
 		
-				numberSprite = (Sprite[])new UnityScript.Lang.Array(combo.Length).ToBuiltin(typeof(Sprite));
+				numberSprite = new Sprite[combo.Length];
 		
 				for ( var i = 0; i < combo.Length; i++ )		{
 			numberSprite[i] = spriteManager.AddSprite( combo[i].gameObject, 2.3f, 2.3f, 0, 150, 73, 90, false );

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class GameGuiScript : MonoBehaviour
@@ -178,8 +176,8 @@ public class GameGuiScript : MonoBehaviour
 		obstacleCreateScript = (CreateObstacle)FindObjectOfType(typeof(CreateObstacle));
 		lifeRecoveryVal = charaObjectScript.property.lifeRecoveryValue;
 		rankTextScript = (RankTextScript) rankTextObject.GetComponent("RankTextScript");
-		obstacleScoreObject = (Transform[]) new UnityScript.Lang.Array(10).ToBuiltin(typeof(Transform));
-		obstacleScoreScript = (ObstacleScoreScript[]) new UnityScript.Lang.Array(10).ToBuiltin(typeof(ObstacleScoreScript));
+		obstacleScoreObject = new Transform[10];
+		obstacleScoreScript = new ObstacleScoreScript[10];
 		for (int i = 0; i < 10; obstacleScoreScript[i] = (ObstacleScoreScript) obstacleScoreObject[i].GetComponent(typeof(ObstacleScoreScript)), obstacleScoreObject[i].transform.parent = this.transform, i++)
                         obstacleScoreObject[i] =
                                 (Transform) Instantiate(obstacleScorePrefab, this.transform.position, Quaternion.identity);
@@ -573,7 +571,7 @@ public class GameGuiScript : MonoBehaviour
 			string text = www.text;
 			text = text.Replace("<br>", "&");
 			string[] lines = text.Split(new char[1] { '&' });
-			int count = UnityBuiltins.parseInt(lines[0]);
+			int count = int.Parse(lines[0]);
 			if (count < 0 || count > lines.Length - 1)
 			{
 				yield break;
@@ -587,8 +585,8 @@ public class GameGuiScript : MonoBehaviour
                                 {
                                         yield break;
                                 }
-                                ranks[idx] = UnityBuiltins.parseInt(words[0]);
-                                scores[idx] = UnityBuiltins.parseInt(words[1]);
+                                ranks[idx] = int.Parse(words[0]);
+                                scores[idx] = int.Parse(words[1]);
 			}
 			records = lines;
 			recordsCount = count;

@@ -26,13 +26,13 @@ public class GameScoreScript : MonoBehaviour
 	{
 		scaleZ = score[0].localScale.y;
 		val_strBackup = "0000000";
-		numberUV = (Vector2[])new UnityScript.Lang.Array(10).ToBuiltin(typeof(Vector2));
+		numberUV = new Vector2[10];
 		int a = 0;
 		for (; a < 10; a++)
 		{
 			numberUV[a] = ((SpriteManager)spriteManager).PixelCoordToUVCoord(0 + a * 47, 204);
 		}
-		numberSprite = (Sprite[])new UnityScript.Lang.Array(score.Length).ToBuiltin(typeof(Sprite));
+		numberSprite = new Sprite[score.Length];
 		a = 0;
 		for (; a < score.Length; a++)
 		{

@@ -1,7 +1,5 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RankSignScript : MonoBehaviour
@@ -23,7 +21,7 @@ public class RankSignScript : MonoBehaviour
 
     public virtual void SetText(string score, string nickName)
     {
-       this.scoreText.text = RuntimeServices.op_Addition("RK:", score);
+       this.scoreText.text = "RK:" + score;
        this.nickNameText.text = nickName;
     }
 

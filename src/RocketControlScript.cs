@@ -65,7 +65,7 @@ public class RocketControlScript : MonoBehaviour
 		Messenger.instance.Listen("player", (Component)this);
 		
 		
-		originalTreasurePercentage = new UnityScript.Lang.Array(treasureArray.Length).ToBuiltin(typeof(int)) as int[];
+		originalTreasurePercentage = new int[treasureArray.Length];
 		for(var i=0;i<treasureArray.Length;i++)
 		  originalTreasurePercentage[i] = treasureArray[i].percentage;
 		

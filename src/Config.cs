@@ -20,9 +20,9 @@ public class Config : MonoBehaviour
 		Config[] objectsOfTypeAll = (Config[])UnityEngine.Object.FindObjectsOfType(typeof(Config));
 		if(objectsOfTypeAll.Length > 1)
 		{
-			Config.Destroy(this.gameObject);
+			Destroy(this.gameObject);
 		}
-		Config.DontDestroyOnLoad(this);
+		DontDestroyOnLoad(this);
 	}
 
 	public virtual void Start()
@@ -52,26 +52,23 @@ public class Config : MonoBehaviour
 
 	public virtual void LoadConfig()
 	{
-		bool flag = true;
-		if(PlayerPrefs.HasKey("BGM_Enable_RF") == flag)
+		if(PlayerPrefs.HasKey("BGM_Enable_RF"))
 		{
-			int num = PlayerPrefs.GetInt("BGM_Enable_RF");
-			Config.sound.isBGM = ((num != 1) ? 0 : 1) != 0;
+			Config.sound.isBGM = PlayerPrefs.GetInt("BGM_Enable_RF") == 1;
 		}
 		else
 		{
 			Config.sound.isBGM = true;
 		}
-		if(PlayerPrefs.HasKey("SE_Enable_RF") == flag)
+		if(PlayerPrefs.HasKey("SE_Enable_RF"))
 		{
-			int num2 = PlayerPrefs.GetInt("SE_Enable_RF");
-			Config.sound.isSE = ((num2 != 1) ? 0 : 1) != 0;
+			Config.sound.isSE = PlayerPrefs.GetInt("SE_Enable_RF") == 1;
 		}
 		else
 		{
 			Config.sound.isSE = true;
 		}
-		if(PlayerPrefs.HasKey("Sound_Volume_RF") == flag)
+		if(PlayerPrefs.HasKey("Sound_Volume_RF"))
 		{
 			Config.sound.soundVolume = PlayerPrefs.GetFloat("Sound_Volume_RF");
 		}
@@ -79,40 +76,38 @@ public class Config : MonoBehaviour
 		{
 			Config.sound.soundVolume = 0.5f;
 		}
-		if(PlayerPrefs.HasKey("Network_Enable_RF") == flag)
+		if(PlayerPrefs.HasKey("Network_Enable_RF"))
 		{
-			int num3 = PlayerPrefs.GetInt("Network_Enable_RF");
-			Config.enableNetwork = ((num3 != 1) ? 0 : 1) != 0;
+			Config.enableNetwork = PlayerPrefs.GetInt("Network_Enable_RF") == 1;
 		}
 		else
 		{
 			Config.enableNetwork = true;
 		}
-		for(int i = 0; i < 10; i = checked(i + 1))
+		for(int i = 0; i < 10; i++)
 		{
-			if(PlayerPrefs.HasKey("RankName_RF" + i) == flag)
+			if(PlayerPrefs.HasKey("RankName_RF" + i))
 			{
 				Config.score.nameArray[i] = PlayerPrefs.GetString("RankName_RF" + i);
 			}
-			if(PlayerPrefs.HasKey("RankScore_RF" + i) == flag)
+			if(PlayerPrefs.HasKey("RankScore_RF" + i))
 			{
 				Config.score.scoreArray[i] = PlayerPrefs.GetInt("RankScore_RF" + i);
 			}
 		}
-		if(PlayerPrefs.HasKey("RankScore_LastScore_RF") == flag)
+		if(PlayerPrefs.HasKey("RankScore_LastScore_RF"))
 		{
 			Config.score.lastScore = PlayerPrefs.GetInt("RankScore_LastScore_RF");
 		}
-		if(PlayerPrefs.HasKey("UserName_RF") == flag)
+		if(PlayerPrefs.HasKey("UserName_RF"))
 		{
 			Config.userName = PlayerPrefs.GetString("UserName_RF");
 		}
-		if(PlayerPrefs.HasKey("FirstRUN_RF") == flag)
+		if(PlayerPrefs.HasKey("FirstRUN_RF"))
 		{
-			int num4 = PlayerPrefs.GetInt("FirstRUN_RF");
-			Config.firstRun = ((num4 != 1) ? 0 : 1) != 0;
+			Config.firstRun = PlayerPrefs.GetInt("FirstRUN_RF") == 1;
 		}
-		if(PlayerPrefs.HasKey("WebServer_Rank_RF") == flag)
+		if(PlayerPrefs.HasKey("WebServer_Rank_RF"))
 		{
 			Config.webScoreInfo.rank = PlayerPrefs.GetInt("WebServer_Rank_RF");
 		}
@@ -120,34 +115,33 @@ public class Config : MonoBehaviour
 		{
 			Config.webScoreInfo.rank = -1;
 		}
-		if(PlayerPrefs.HasKey("WebServer_NickName_RF") == flag)
+		if(PlayerPrefs.HasKey("WebServer_NickName_RF"))
 		{
 			Config.webScoreInfo.nickName = PlayerPrefs.GetString("WebServer_NickName_RF");
 		}
-		if(PlayerPrefs.HasKey("WebServer_Score_RF") == flag)
+		if(PlayerPrefs.HasKey("WebServer_Score_RF"))
 		{
 			Config.webScoreInfo.score = PlayerPrefs.GetInt("WebServer_Score_RF");
 		}
-		if(PlayerPrefs.HasKey("MAC_Address_RF") == flag)
+		if(PlayerPrefs.HasKey("MAC_Address_RF"))
 		{
 			Config.MACAddress = PlayerPrefs.GetString("MAC_Address_RF");
 		}
-		if(PlayerPrefs.HasKey("FullScreen_RF") == flag)
+		if(PlayerPrefs.HasKey("FullScreen_RF"))
 		{
-			int num5 = PlayerPrefs.GetInt("FullScreen_RF");
-			Config.isFullScreen = ((num5 != 1) ? 0 : 1) != 0;
+			Config.isFullScreen = PlayerPrefs.GetInt("FullScreen_RF") == 1;
 			if(Config.isFullScreen)
 			{
 				if(!Screen.fullScreen)
 				{
-					Screen.SetResolution(0x400, 0x300, true);
+					Screen.SetResolution(1024, 768, true);
 				}
 			}
 			else
 			{
 				if(Screen.fullScreen)
 				{
-					Screen.SetResolution(0x400, 0x300, false);
+					Screen.SetResolution(1024, 768, false);
 				}
 			}
 		}
@@ -155,35 +149,34 @@ public class Config : MonoBehaviour
 
 	public static void SaveConfig()
 	{
-		bool flag = true;
-		PlayerPrefs.SetInt("BGM_Enable_RF", (Config.sound.isBGM != flag) ? 0 : 1);
-		PlayerPrefs.SetInt("SE_Enable_RF", (Config.sound.isSE != flag) ? 0 : 1);
+		PlayerPrefs.SetInt("BGM_Enable_RF", Config.sound.isBGM ? 1 : 0);
+		PlayerPrefs.SetInt("SE_Enable_RF", Config.sound.isSE ? 1 : 0);
 		PlayerPrefs.SetFloat("Sound_Volume_RF", Config.sound.soundVolume);
-		PlayerPrefs.SetInt("Network_Enable_RF", (Config.enableNetwork != flag) ? 0 : 1);
-		for(int i = 0; i < 10; i = checked(i + 1))
+		PlayerPrefs.SetInt("Network_Enable_RF", Config.enableNetwork ? 1 : 0);
+		for(int i = 0; i < 10; i++)
 		{
 			PlayerPrefs.SetString("RankName_RF" + i, Config.score.nameArray[i]);
 			PlayerPrefs.SetInt("RankScore_RF" + i, Config.score.scoreArray[i]);
 		}
 		PlayerPrefs.SetInt("RankScore_LastScore_RF", Config.score.lastScore);
 		PlayerPrefs.SetString("UserName_RF", Config.userName);
-		PlayerPrefs.SetInt("FirstRUN_RF", (Config.firstRun != flag) ? 0 : 1);
+		PlayerPrefs.SetInt("FirstRUN_RF", Config.firstRun ? 1 : 0);
 		PlayerPrefs.SetInt("WebServer_Rank_RF", Config.webScoreInfo.rank);
 		PlayerPrefs.SetString("WebServer_NickName_RF", Config.webScoreInfo.nickName);
 		PlayerPrefs.SetInt("WebServer_Score_RF", Config.webScoreInfo.score);
-		PlayerPrefs.SetInt("FullScreen_RF", (Config.isFullScreen != flag) ? 0 : 1);
+		PlayerPrefs.SetInt("FullScreen_RF", Config.isFullScreen ? 1 : 0);
 		if(Config.isFullScreen)
 		{
 			if(!Screen.fullScreen)
 			{
-				Screen.SetResolution(0x400, 0x300, true);
+				Screen.SetResolution(1024, 768, true);
 			}
 		}
 		else
 		{
 			if(Screen.fullScreen)
 			{
-				Screen.SetResolution(0x400, 0x300, false);
+				Screen.SetResolution(1024, 768, false);
 			}
 		}
 	}
@@ -194,7 +187,7 @@ public class Config : MonoBehaviour
 		Config.sound.isBGM = true;
 		Config.sound.isSE = true;
 		Config.sound.soundVolume = 0.5f;
-		for(int i = 0; i < 10; i = checked(i + 1))
+		for(int i = 0; i < 10; i++)
 		{
 			Config.score.nameArray[i] = string.Empty;
 			Config.score.scoreArray[i] = 0;

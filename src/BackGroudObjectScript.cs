@@ -25,10 +25,9 @@ public class BackGroudObjectScript : MonoBehaviour
 		this.activeObjectIdx = -1;
 		this.curInfoIdx = 0;
 		this.sprite = new Sprite[20];
-		for(int i = 0; i < 10; i = checked(i + 1))
+		for(int i = 0; i < 10; i++)
 		{
-			int j = i;
-			switch (j)
+			switch (i)
 			{
 			case 0:
 			{
@@ -113,14 +112,13 @@ public class BackGroudObjectScript : MonoBehaviour
 			}
 			this.objectInfo[this.curInfoIdx].bEnable = true;
 			this.ObjectShow((int)this.objectInfo[this.curInfoIdx].type);
-			this.curInfoIdx = checked(this.curInfoIdx + 1);
+			this.curInfoIdx++;
 		}
 		if(this.activeObjectIdx != -1)
 		{
 			this.activeObjectSpeed = this.activeObjectSpeed + this.activeObjectAddSpeed;
-			float num2 = this.transform.position.x + -this.activeObjectSpeed * Time.deltaTime;
 			Vector3 position = this.transform.position;
-			position.x = num2;
+			position.x -= this.activeObjectSpeed * Time.deltaTime;
 			this.transform.position = position;
 			this.animTime = this.animTime + Time.deltaTime;
 			float y = this.activeObjectYPos;
@@ -150,7 +148,7 @@ public class BackGroudObjectScript : MonoBehaviour
 					{
 						this.sprite[this.activeObjectIdx].lowerLeftUV = this.spriteManager.PixelCoordToUVCoord(204, 205);
 					}
-					this.animIdx = checked(this.animIdx + 1);
+					this.animIdx++;
 					if(this.animIdx > 3)
 					{
 						this.animIdx = 0;
@@ -171,7 +169,7 @@ public class BackGroudObjectScript : MonoBehaviour
 					{
 						this.sprite[this.activeObjectIdx].lowerLeftUV = this.spriteManager.PixelCoordToUVCoord(327, 451);
 					}
-					this.animIdx = checked(this.animIdx + 1);
+					this.animIdx++;
 					if(this.animIdx > 2)
 					{
 						this.animIdx = 0;
@@ -192,7 +190,7 @@ public class BackGroudObjectScript : MonoBehaviour
 					{
 						this.sprite[this.activeObjectIdx].lowerLeftUV = this.spriteManager.PixelCoordToUVCoord(402, 178);
 					}
-					this.animIdx = checked(this.animIdx + 1);
+					this.animIdx++;
 					if(this.animIdx > 2)
 					{
 						this.animIdx = 0;
@@ -213,7 +211,7 @@ public class BackGroudObjectScript : MonoBehaviour
 					{
 						this.sprite[this.activeObjectIdx].lowerLeftUV = this.spriteManager.PixelCoordToUVCoord(126, 476);
 					}
-					this.animIdx = checked(this.animIdx + 1);
+					this.animIdx++;
 					if(this.animIdx > 2)
 					{
 						this.animIdx = 0;
@@ -238,7 +236,7 @@ public class BackGroudObjectScript : MonoBehaviour
 					{
 						this.sprite[this.activeObjectIdx].lowerLeftUV = this.spriteManager.PixelCoordToUVCoord(0, 400);
 					}
-					this.animIdx = checked(this.animIdx + 1);
+					this.animIdx++;
 					if(this.animIdx > 3)
 					{
 						this.animIdx = 0;

@@ -27,8 +27,8 @@ public class BackGroundChangeColorScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = GameGlobal.gameScore / this.changeScore;
-		this.curIdx = checked((int)(num % (float)this.bgColorArray.Length));
+		float step = GameGlobal.gameScore / this.changeScore;
+		this.curIdx = (int)(step % this.bgColorArray.Length);
 		if(this.oldIdx != this.curIdx)
 		{
 			this.localTime = 0;

@@ -133,9 +133,8 @@ public class BonusScript : MonoBehaviour
 	
 	if (!val) {
 		transform.localScale = originalScale;
-		int ax = 15;
 		Vector3 pos = transform.position;
-		pos.x = ax;
+		pos.x = 15;
 		transform.position = pos;
 		addSpeed = 0;
 		forceTarget = Vector3.zero;

@@ -25,9 +25,9 @@ public class ComboBonusTextScript : MonoBehaviour {
 		
 	
 		public virtual void Start () {
-	float x = 1.65f;		Vector3 xPos = transform.position;		xPos.x = x;		transform.position = xPos;
-	float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
-	float z = -6.178497f;		Vector3 zPos = transform.position;		zPos.z = z;		transform.position = zPos;
+	Vector3 xPos = transform.position;		xPos.x = 1.65f;		transform.position = xPos;
+	Vector3 yPos = transform.position;		yPos.y = 11.94766f;		transform.position = yPos;
+	Vector3 zPos = transform.position;		zPos.z = -6.178497f;		transform.position = zPos;
 	
 				numberUV = new Vector2[10];
 	
@@ -57,14 +57,12 @@ public class ComboBonusTextScript : MonoBehaviour {
 			localTime += Time.deltaTime;
 			
 						if ( localTime < 1 )			{
-				var curPos = transform.position.y - Time.deltaTime * 50;
 				var pos = transform.position;
-				pos.y = curPos;
+				pos.y -= Time.deltaTime * 50;
 				transform.position = pos;
 				if ( transform.position.y < 2.7f )				{
-					var y = 2.7f;
 					var tPos = transform.position;
-					tPos.y = y;
+					tPos.y = 2.7f;
 					transform.position = tPos;
 					if ( curBouns >= 200 && comboTextEffectPrefab && comboEffectEnable == false )					{
 						comboEffectEnable = true;
@@ -88,7 +86,7 @@ public class ComboBonusTextScript : MonoBehaviour {
 			numberSprite[i].hidden = false;
 		}
 		
-				float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
+				Vector3 yPos = transform.position;		yPos.y = 11.94766f;		transform.position = yPos;
 		activeUpdate = true;
 	}
 
@@ -104,8 +102,8 @@ public class ComboBonusTextScript : MonoBehaviour {
 				bonusTextSprite.hidden = true;
 		for ( var i = 0; i < bonusCount.Length; i++ )			numberSprite[i].hidden = true;
 		
-				float x = 1.342201f;		Vector3 xPos = transform.position;		xPos.x = x;		transform.position = xPos;
-		float y = 11.94766f;		Vector3 yPos = transform.position;		yPos.y = y;		transform.position = yPos;
-		float z = -6.178497f;		Vector3 zPos = transform.position;		zPos.z = z;		transform.position = zPos;
+				Vector3 xPos = transform.position;		xPos.x = 1.342201f;		transform.position = xPos;
+		Vector3 yPos = transform.position;		yPos.y = 11.94766f;		transform.position = yPos;
+		Vector3 zPos = transform.position;		zPos.z = -6.178497f;		transform.position = zPos;
 			}
 }

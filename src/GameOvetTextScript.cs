@@ -31,18 +31,16 @@ public class GameOvetTextScript : MonoBehaviour
 	{
 		if (bEnable)
 		{
-			float x = transform.position.y - Time.deltaTime * 15;
 			Vector3 position = transform.position;
-			position.y = x;
+			position.y -= Time.deltaTime * 15;
 			transform.position = position;
 			if (transform.position.y < 1.217287f)
 			{
 				bEnable = false;
 				bEvent = true;
-				float y = 1.217287f;
-				Vector3 position2 = transform.position;
-				position2.y = y;
-				transform.position = position2;
+				position = transform.position;
+				position.y = 1.217287f;
+				transform.position = position;
 				audio.Play();
 			}
 		}

@@ -27,19 +27,17 @@ public class GameScoreScript : MonoBehaviour
 		scaleZ = score[0].localScale.y;
 		val_strBackup = "0000000";
 		numberUV = new Vector2[10];
-		int a = 0;
-		for (; a < 10; a++)
+		for (int a = 0; a < 10; a++)
 		{
-			numberUV[a] = ((SpriteManager)spriteManager).PixelCoordToUVCoord(0 + a * 47, 204);
+			numberUV[a] = spriteManager.PixelCoordToUVCoord(0 + a * 47, 204);
 		}
 		numberSprite = new Sprite[score.Length];
-		a = 0;
-		for (; a < score.Length; a++)
+		for (int a = 0; a < score.Length; a++)
 		{
-			numberSprite[a] = ((SpriteManager)spriteManager).AddSprite(score[a].gameObject, 0.85f, 1.3f, 0, 204, 47, 54, false);
-			((SpriteManager)spriteManager).MoveToFront(numberSprite[a]);
+			numberSprite[a] = spriteManager.AddSprite(score[a].gameObject, 0.85f, 1.3f, 0, 204, 47, 54, false);
+			spriteManager.MoveToFront(numberSprite[a]);
 		}
-		((SpriteManager)spriteManager).MoveToFront(((SpriteManager)spriteManager).AddSprite(scoreText.gameObject, 3.2f, 1f, 75, 305, 173, 44, true));
+		spriteManager.MoveToFront(spriteManager.AddSprite(scoreText.gameObject, 3.2f, 1f, 75, 305, 173, 44, true));
 		InitScore();
 	}
 	
@@ -50,25 +48,23 @@ public class GameScoreScript : MonoBehaviour
 		{
 			if (!(score[a].localScale.y <= scaleZ))
 			{
-				float x = score[a].localScale.x - 15 * Time.deltaTime;
 				Vector3 localScale = score[a].localScale;
-				localScale.x = x;
+				localScale.x -= 15 * Time.deltaTime;
 				score[a].localScale = localScale;
-				float y = score[a].localScale.y - 15 * Time.deltaTime;
-				Vector3 localScale3 = score[a].localScale;
-				localScale3.y = y;
-				score[a].localScale = localScale3;
+				localScale = score[a].localScale;
+				localScale.y -= 15 * Time.deltaTime;
+				score[a].localScale = localScale;
 				if (score[a].localScale.x <= scaleZ)
 				{
-					Vector3 localScale5 = score[a].localScale;
-					localScale5.x = scaleZ;
-					score[a].localScale = localScale5;
+					localScale = score[a].localScale;
+					localScale.x = scaleZ;
+					score[a].localScale = localScale;
 				}
 				if (score[a].localScale.y <= scaleZ)
 				{
-					Vector3 localScale7 = score[a].localScale;
-					localScale7.y = scaleZ;
-					score[a].localScale = localScale7;
+					localScale = score[a].localScale;
+					localScale.y = scaleZ;
+					score[a].localScale = localScale;
 				}
 			}
 		}

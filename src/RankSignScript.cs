@@ -27,15 +27,14 @@ public class RankSignScript : MonoBehaviour
 
    public virtual void Update()
    {
-      float num = (GameGlobal.speed * 0.5f) * Time.deltaTime;
-      if (num > 0.5f)
+      float step = (GameGlobal.speed * 0.5f) * Time.deltaTime;
+      if (step > 0.5f)
       {
-         num = 0.5f;
+         step = 0.5f;
       }
-      float x = base.transform.position.x - num;
-      Vector3 vector2 = base.transform.position;
-      vector2.x = x;
-      base.transform.position = vector2;
+      Vector3 position = base.transform.position;
+      position.x -= step;
+      base.transform.position = position;
       if (base.transform.position.x < -14f)
       {
          UnityEngine.Object.Destroy(base.gameObject);
@@ -44,30 +43,25 @@ public class RankSignScript : MonoBehaviour
    public virtual void LateUpdate()
     {
        this.screenPos = this.mainCamera.WorldToScreenPoint(base.transform.position);
-       this.posX = this.screenPos.x / ((float) Screen.width);
-       this.posY = this.screenPos.y / ((float) Screen.height);
-       float num = this.posX + 0.01f;
+       this.posX = this.screenPos.x / Screen.width;
+       this.posY = this.screenPos.y / Screen.height;
 
-       Vector3 vector = this.scoreText.transform.position;
-       float num3 = this.posY + 0.07f;
-       vector = this.scoreText.transform.position;
+       Vector3 position = this.scoreText.transform.position;
 
-       vector.x = num;
-       this.scoreText.transform.position = vector;
+       position.x = this.posX + 0.01f;
+       this.scoreText.transform.position = position;
 
-       vector.y = num3;
-       this.scoreText.transform.position = vector;
+       position.y = this.posY + 0.07f;
+       this.scoreText.transform.position = position;
 
-       float x = this.posX + 0.01f;
-       vector = this.nickNameText.transform.position;
+       position = this.nickNameText.transform.position;
        
-       vector.x = x;
-       this.nickNameText.transform.position = vector;
+       position.x = this.posX + 0.01f;
+       this.nickNameText.transform.position = position;
 
-       float y = this.posY;
-       vector = this.nickNameText.transform.position;
+       position = this.nickNameText.transform.position;
        
-       vector.y = y;
-       this.nickNameText.transform.position = vector;
+       position.y = this.posY;
+       this.nickNameText.transform.position = position;
     }
 }

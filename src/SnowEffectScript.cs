@@ -26,26 +26,22 @@ public class SnowEffectScript : MonoBehaviour
 		// 효과 조절
 		if( GameGlobal.speed <= 14 ) {
 			// 처음부터 서있을 때
-			var force_x=0;
 			force =particleAnim.force;
-			force.x =force_x;
+			force.x =0;
 			particleAnim.force =force;
 
-			var force_y=-0.2595571f;
 			force =particleAnim.force;
-			force.y =force_y;
+			force.y =-0.2595571f;
 			particleAnim.force =force;
 		} else {
 			// 달리는 중
 
-			var force2_x=-11;
 			force =particleAnim.force;
-			force.x =force2_x;
+			force.x =-11;
 			particleAnim.force =force;
 
-			var force2_y=-7;
 			force =particleAnim.force;
-			force.y =force2_y;
+			force.y =-7;
 			particleAnim.force =force;
 		}
 	}

@@ -31,40 +31,34 @@ public class TreasureScript : MonoBehaviour
           {
              this.addSpeed += 3f * Time.deltaTime;
 
-             float num = base.transform.position.x - ((this.forceMoveValueX * Time.deltaTime) * this.addSpeed);
-             Vector3 vector = base.transform.position;
+             Vector3 position = base.transform.position;
 
-             vector.x = num;
-             base.transform.position = vector;
+             position.x -= (this.forceMoveValueX * Time.deltaTime) * this.addSpeed;
+             base.transform.position = position;
 
-             num = base.transform.position.y - ((this.forceMoveValueY * Time.deltaTime) * this.addSpeed);
-             vector = base.transform.position;
-             vector.y = num;
-             base.transform.position = vector;
+             position = base.transform.position;
+             position.y -= (this.forceMoveValueY * Time.deltaTime) * this.addSpeed;
+             base.transform.position = position;
 
-             num = base.transform.localScale.x - (Time.deltaTime * 1f);
-             vector = base.transform.localScale;
-             vector.x = num;
-             base.transform.localScale = vector;
+             Vector3 scale = base.transform.localScale;
+             scale.x -= Time.deltaTime;
+             base.transform.localScale = scale;
 
-             num = base.transform.localScale.z - (Time.deltaTime * 1f);
-             vector = base.transform.localScale;
-             vector.z = num;
-             base.transform.localScale = vector;
+             scale = base.transform.localScale;
+             scale.z -= Time.deltaTime;
+             base.transform.localScale = scale;
 
              if (base.transform.localScale.x < 0.1f)
              {
-                num = 0.1f;
-                vector = base.transform.localScale;
-                vector.x = num;
-                base.transform.localScale = vector;
+                scale = base.transform.localScale;
+                scale.x = 0.1f;
+                base.transform.localScale = scale;
              }
              if (base.transform.localScale.z < 0.1f)
              {
-                num = 0.1f;
-                vector = base.transform.localScale;
-                vector.z = num;
-                base.transform.localScale = vector;
+                scale = base.transform.localScale;
+                scale.z = 0.1f;
+                base.transform.localScale = scale;
              }
              if (Vector3.Distance(base.transform.position, this.forceTarget) < 0.5f)
              {
@@ -74,19 +68,17 @@ public class TreasureScript : MonoBehaviour
           else
           {
              this.addSpeed += Time.deltaTime * this.addSpeedStep;
-             float num2 = base.transform.position.x - ((GameGlobal.speed * 0.5f) + this.addSpeed) * Time.deltaTime;
-             Vector3 vector2 = base.transform.position;
-             vector2.x = num2;
-             base.transform.position = vector2;
+             Vector3 position = base.transform.position;
+             position.x -= ((GameGlobal.speed * 0.5f) + this.addSpeed) * Time.deltaTime;
+             base.transform.position = position;
           }
-          if ((((base.transform.position.x <= -15f) || (base.transform.position.y < -7.681896f)) || (base.transform.position.y > 10f)))
+          if (base.transform.position.x <= -15f || base.transform.position.y < -7.681896f || base.transform.position.y > 10f)
           {
              this.SetEnable(false);
           }
-          int num3 = -1;
-          Vector3 vector3 = base.transform.position;
-          vector3.z = num3;
-          base.transform.position = vector3;
+          Vector3 zPos = base.transform.position;
+          zPos.z = -1f;
+          base.transform.position = zPos;
        }
     }
 
@@ -115,10 +107,9 @@ public class TreasureScript : MonoBehaviour
        if (!val)
        {
           base.transform.localScale = this.originalScale;
-          int num = 15;
-          Vector3 vector = base.transform.position;
-          vector.x = num;
-          base.transform.position = vector;
+          Vector3 position = base.transform.position;
+          position.x = 15f;
+          base.transform.position = position;
           this.addSpeed = 0f;
           this.forceTarget = Vector3.zero;
        }

@@ -38,9 +38,8 @@ public class WallScrollScript : MonoBehaviour
 		{
 			this.offset = this.offset - 1f;
 		}
-		float num2 = this.offset;
 		Vector2 lowerLeftUV = this.sprite.lowerLeftUV;
-		lowerLeftUV.x = num2;
+		lowerLeftUV.x = this.offset;
 		this.sprite.lowerLeftUV = lowerLeftUV;
 	}
 

@@ -49,7 +49,7 @@ public class BigCandyScript : MonoBehaviour
 		}
 		
 		Vector3 zPos = transform.position;
-		zPos.z = -15f/1000;
+		zPos.z = -0.015f;
 		transform.position = zPos;
 	}
 	}

@@ -86,9 +86,9 @@ public class CreateObstacle : MonoBehaviour
 			obstacleArray[i].transform.parent = transform.parent;
 		}
 		
-		respawnTimeArrayLength = System.Linq.Enumerable.Count(levelUpState.RespawnTimevalueArray);
-		addRespawnStepArrayLength = System.Linq.Enumerable.Count(levelUpState.addRespawnStepvalueArray);
-		addSpeedStepArrayLength = System.Linq.Enumerable.Count(levelUpState.addSpeedStepValueArray);
+		respawnTimeArrayLength = levelUpState.RespawnTimevalueArray.Length;
+		addRespawnStepArrayLength = levelUpState.addRespawnStepvalueArray.Length;
+		addSpeedStepArrayLength = levelUpState.addSpeedStepValueArray.Length;
 		
 		treasureScript = itemObject.GetComponent("TreasureScript") as TreasureScript;
 		
@@ -97,7 +97,7 @@ public class CreateObstacle : MonoBehaviour
 		
 		
 		
-		for (int j = 0; j < System.Linq.Enumerable.Count(obstacleTypePerLevel[levelUpState.curLevel].obstacleType); j++)
+		for (int j = 0; j < obstacleTypePerLevel[levelUpState.curLevel].obstacleType.Length; j++)
 		{
 			for (int h = 0; h < obstacleTypePerLevel[levelUpState.curLevel].obstacleType[j].percentage; h++)
 			{
@@ -115,10 +115,10 @@ public class CreateObstacle : MonoBehaviour
 	public virtual void SetItemArray()
 	{
 		int idx = 0;
-		if (System.Linq.Enumerable.Count(obstacleTypePerLevel) <= levelUpState.curLevel)
+		if (obstacleTypePerLevel.Length <= levelUpState.curLevel)
 		{
-			int lastLevelValue = System.Linq.Enumerable.Count(obstacleTypePerLevel) - 1;
-			for (int i = 0 ; i < System.Linq.Enumerable.Count(obstacleTypePerLevel[lastLevelValue].obstacleType) ; i++)
+			int lastLevelValue = obstacleTypePerLevel.Length - 1;
+			for (int i = 0 ; i < obstacleTypePerLevel[lastLevelValue].obstacleType.Length ; i++)
 			{
 				for (int j = 0; j < obstacleTypePerLevel[lastLevelValue].obstacleType[i].percentage; j++)
 				{
@@ -129,7 +129,7 @@ public class CreateObstacle : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0 ; i < System.Linq.Enumerable.Count(obstacleTypePerLevel[levelUpState.curLevel].obstacleType) ; i++)
+			for (int i = 0 ; i < obstacleTypePerLevel[levelUpState.curLevel].obstacleType.Length ; i++)
 			{
 				for (int j = 0; j < obstacleTypePerLevel[levelUpState.curLevel].obstacleType[i].percentage; j++)
 				{

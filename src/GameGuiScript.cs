@@ -178,9 +178,12 @@ public class GameGuiScript : MonoBehaviour
 		rankTextScript = (RankTextScript) rankTextObject.GetComponent("RankTextScript");
 		obstacleScoreObject = new Transform[10];
 		obstacleScoreScript = new ObstacleScoreScript[10];
-		for (int i = 0; i < 10; obstacleScoreScript[i] = (ObstacleScoreScript) obstacleScoreObject[i].GetComponent(typeof(ObstacleScoreScript)), obstacleScoreObject[i].transform.parent = this.transform, i++)
-                        obstacleScoreObject[i] =
-                                (Transform) Instantiate(obstacleScorePrefab, this.transform.position, Quaternion.identity);
+		for (int i = 0; i < 10; i++)
+		{
+			obstacleScoreObject[i] = (Transform) Instantiate(obstacleScorePrefab, this.transform.position, Quaternion.identity);
+			obstacleScoreScript[i] = (ObstacleScoreScript) obstacleScoreObject[i].GetComponent(typeof(ObstacleScoreScript));
+			obstacleScoreObject[i].transform.parent = this.transform;
+		}
 		readyText.SendMessage("Set");
 		_NetworkStateChange();
 		if (networkState)
@@ -327,7 +330,7 @@ public class GameGuiScript : MonoBehaviour
                                 		if (highScoreCheckTime > 0.5f)
                                 		{
                                         		highScoreCheckTime = 0;
-                                        		if ((double)score > recordedHighScore)
+                                        		if (score > recordedHighScore)
                                         		{
                                                 		bHighScore = true;
                                                 		if (obstacleCreateScript.DestroyAllObstacle())
@@ -357,7 +360,7 @@ public class GameGuiScript : MonoBehaviour
                                 		if (netWorkRankShowCoolTime > 0.5f)
                                 		{
                                         		netWorkRankShowCoolTime = 0;
-                                        		for (int i = recordsCount - 1; i >= 0; i += -1)
+                                        		for (int i = recordsCount - 1; i >= 0; i--)
                                         		{
                                                 		if (curScore[i] <= score && (curRank[i] <= myRank || myRank == 0))
                                                 		{
@@ -404,10 +407,10 @@ public class GameGuiScript : MonoBehaviour
 	
 	public virtual void AddGage(float val)
 	{
-		if ((double) GameGlobal.boosterGage == (double) GameGlobal.maxBoosterGage)
+		if (GameGlobal.boosterGage == GameGlobal.maxBoosterGage)
 			return;
-		GameGlobal.boosterGage += (float) val;
-                if ((double) GameGlobal.boosterGage > (double) GameGlobal.maxBoosterGage)
+		GameGlobal.boosterGage += val;
+                if (GameGlobal.boosterGage > GameGlobal.maxBoosterGage)
                 {
                         GameGlobal.boosterGage = GameGlobal.maxBoosterGage;
 	                audio.PlayOneShot(boosterFull, 2f);
@@ -498,8 +501,8 @@ public class GameGuiScript : MonoBehaviour
 	public virtual void  BonusScoreEnable(Vector3 pos, int score)
 	{
 		pos.x = pos.x + 1;
-		Vector3 vector = Camera.main.WorldToScreenPoint(pos);
-		bonusScoreText.transform.position = new Vector3((float) vector.x / Screen.width - 0.05f, vector.y / Screen.height + 0.05f, 0);
+		Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
+		bonusScoreText.transform.position = new Vector3(screenPos.x / Screen.width - 0.05f, screenPos.y / Screen.height + 0.05f, 0);
 		bonusScoreScript.StartEffect(score);
 	}
 	
@@ -566,11 +569,11 @@ public class GameGuiScript : MonoBehaviour
 		string url = url_GetRank + "?Gamename=RocketFly" + "&score=" + score;
 		WWW www = new WWW(url);
 		yield return www;
-               	if (www.error == (string)null && www.text.IndexOf("error") == -1)
+               	if (www.error == null && www.text.IndexOf("error") == -1)
                 {
 			string text = www.text;
 			text = text.Replace("<br>", "&");
-			string[] lines = text.Split(new char[1] { '&' });
+			string[] lines = text.Split('&');
 			int count = int.Parse(lines[0]);
 			if (count < 0 || count > lines.Length - 1)
 			{
@@ -580,7 +583,7 @@ public class GameGuiScript : MonoBehaviour
 			int[] scores = new int[count];
 			for (int idx = 0, i = count; i > 0; idx++, i--)
                         {
-                                string[] words = lines[i].Split(new char[1] { ' ' });
+                                string[] words = lines[i].Split(' ');
                                 if (words.Length < 2)
                                 {
                                         yield break;

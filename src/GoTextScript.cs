@@ -21,16 +21,16 @@ public class GoTextScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		textSprite = ((SpriteManager)spriteManager).AddSprite(textObject.gameObject, 4.4f, 2.5f, 849, 242, 168, 92, true);
-		((SpriteManager)spriteManager).MoveToFront(textSprite);
-		((SpriteManager)spriteManager).HideSprite(textSprite);
+		textSprite = spriteManager.AddSprite(textObject.gameObject, 4.4f, 2.5f, 849, 242, 168, 92, true);
+		spriteManager.MoveToFront(textSprite);
+		spriteManager.HideSprite(textSprite);
 	}
 
 	
 	
 	public virtual void Set()
 	{
-		((SpriteManager)spriteManager).ShowSprite(textSprite);
+		spriteManager.ShowSprite(textSprite);
 	}
 	
 	
@@ -41,7 +41,7 @@ public class GoTextScript : MonoBehaviour
 			localTime += Time.deltaTime;
 			if (localTime > 1.5f)
 			{
-				((SpriteManager)spriteManager).HideSprite(textSprite);
+				spriteManager.HideSprite(textSprite);
 				localTime = 0;
 				Destroy(gameObject);
 			}

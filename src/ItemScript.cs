@@ -32,7 +32,7 @@ public class ItemScript : MonoBehaviour
 	
 	localTime = 0.0f;
 	
-	pos.z = -5541536f/1000000;
+	pos.z = -5.541536f;
 	transform.position = pos;
 	
 	if (itemSound != null)

@@ -34,7 +34,7 @@ public class LuckyChanceItemScript : MonoBehaviour
 	
 	transform.localScale = originalScale;
 	
-	pos.z = -5541536f/1000000;
+	pos.z = -5.541536f;
 	transform.position = pos;
 	
 	if(itemSound != null) audio.PlayOneShot(itemSound);

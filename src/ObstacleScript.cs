@@ -38,8 +38,8 @@ public class ObstacleScript : MonoBehaviour
    public virtual void Start()
     {
        this.gameGUI = (GameGuiScript) UnityEngine.Object.FindObjectOfType(typeof(GameGuiScript));
-       float num = UnityEngine.Random.Range(1f, 1.5f);
-       base.transform.localScale = new Vector3(num, num, num);
+       float rndScale = UnityEngine.Random.Range(1f, 1.5f);
+       base.transform.localScale = new Vector3(rndScale, rndScale, rndScale);
        this.bonusRespawn = (BonusRespawnScript) UnityEngine.Object.FindObjectOfType(typeof(BonusRespawnScript));
        this.obstacleModel = base.transform.Find("turtle");
        this.selfRotate = (ObstacleSelfRotateScript) this.obstacleModel.GetComponent(typeof(ObstacleSelfRotateScript));
@@ -121,7 +121,7 @@ public class ObstacleScript : MonoBehaviour
 
     public virtual void ExplosionObstacle()
     {
-       Transform transform2 = (Transform) UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity);
+       UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity);
        this.gameGUI.SetObstacleScore(((int) (this.score * GameGlobal.scoreMultiply)), base.transform.position);
        this.gameGUI.AddScore(this.score * GameGlobal.scoreMultiply);
        base.StartCoroutine(this.SetEnable(false));
@@ -129,7 +129,7 @@ public class ObstacleScript : MonoBehaviour
 
    public virtual void ExplosionObstacleWithSound()
    {
-      Transform transform2 = (Transform) UnityEngine.Object.Instantiate(this.explosionWithSoundPrefab, base.transform.position, Quaternion.identity);
+      UnityEngine.Object.Instantiate(this.explosionWithSoundPrefab, base.transform.position, Quaternion.identity);
       this.gameGUI.SetObstacleScore(((int) (this.score * GameGlobal.scoreMultiply)), base.transform.position);
       this.gameGUI.AddScore(this.score * GameGlobal.scoreMultiply);
       base.StartCoroutine(this.SetEnable(false));
@@ -137,14 +137,14 @@ public class ObstacleScript : MonoBehaviour
 
    public virtual void ExplosionObstacleWithSoundAndNoScore()
    {
-      Transform transform2 = (Transform) UnityEngine.Object.Instantiate(this.explosionWithSoundPrefab, base.transform.position, Quaternion.identity);
+      UnityEngine.Object.Instantiate(this.explosionWithSoundPrefab, base.transform.position, Quaternion.identity);
       base.StartCoroutine(this.SetEnable(false));
    }
 
    public virtual void ChangeObstacleToCarrot()
    {
       this.bonusRespawn.RespawnCarrotWithPosition(base.transform.position);
-      Transform transform2 = (Transform) UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity);
+      UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity);
       this.gameGUI.SetObstacleScore(((int) (this.score * GameGlobal.scoreMultiply)), base.transform.position);
       this.gameGUI.AddScore(this.score * GameGlobal.scoreMultiply);
       base.StartCoroutine(this.SetEnable(false));

@@ -133,14 +133,12 @@ public class OptionScript : MonoBehaviour
 
     public void OnGUI()
     {
-        bool isOn = true;
-
-        if( twitterBehaviour.enabled == isOn )
+        if( twitterBehaviour.enabled )
             return;
 
         GUI.Box(new Rect(Screen.width / 2 - 240, Screen.height / 2 - 160, 480, 320), "", GuiStyleBg);
 
-        if( popupBehaviour.enabled == isOn )
+        if( popupBehaviour.enabled )
             GUI.enabled = false;
 
         GUI.BeginGroup(new Rect(Screen.width / 2 - 240, Screen.height / 2 - 160, 480, 320));

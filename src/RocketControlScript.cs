@@ -62,7 +62,7 @@ public class RocketControlScript : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		Messenger.instance.Listen("player", (Component)this);
+		Messenger.instance.Listen("player", this);
 		
 		
 		originalTreasurePercentage = new int[treasureArray.Length];

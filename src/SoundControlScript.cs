@@ -37,8 +37,6 @@ public class SoundControlScript : MonoBehaviour {
 	}
 	
 	public virtual void  _SoundUpdate (){
-		var BGM = true;
-		
 		var _as = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 		
 		for(var i=0; i<_as.Length; i++)
@@ -49,7 +47,7 @@ public class SoundControlScript : MonoBehaviour {
 				_as[i].volume = 0;
 		}
 		
-		if(Config.sound.isBGM == BGM){
+		if(Config.sound.isBGM){
 			for(int i=0; i<_as.Length; i++)
 				if(_as[i].clip != null && _as[i].clip.name.Contains("BGM")){
 					_as[i].volume = Config.sound.soundVolume;

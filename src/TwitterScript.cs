@@ -63,13 +63,11 @@ public class TwitterScript : MonoBehaviour
 
     public void OnGUI()
     {
-        bool isOn = true;
-
         GUI.skin = customSkin;
 
         GUI.Box(new Rect(Screen.width / 2 - 240, Screen.height / 2 - 160, 480, 320), "", twitterBGStyle);
 
-        if( popupBehaviour.enabled == isOn)
+        if( popupBehaviour.enabled )
             GUI.enabled = false;
 
         GUI.Label(new Rect(Screen.width *0.5f-163, Screen.height *0.5f-170, 327, 320), "", twitterWindowStyle);
@@ -103,16 +101,14 @@ public class TwitterScript : MonoBehaviour
 
     public void LoadLoginInfo()
     {
-        bool isOn = true;
-
-        if( PlayerPrefs.HasKey("TwitterID") == isOn)
+        if( PlayerPrefs.HasKey("TwitterID") )
             userID = PlayerPrefs.GetString("TwitterID");
 
-        if( PlayerPrefs.HasKey("TwitterPW")== isOn)
+        if( PlayerPrefs.HasKey("TwitterPW") )
             userPW = PlayerPrefs.GetString("TwitterPW");
 
         string saveState = null;
-        if( PlayerPrefs.HasKey("SaveTwitterLoginInfo")== isOn)
+        if( PlayerPrefs.HasKey("SaveTwitterLoginInfo") )
             saveState = PlayerPrefs.GetString("SaveTwitterLoginInfo");
 
         if( saveState == "true")

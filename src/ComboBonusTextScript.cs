@@ -14,7 +14,7 @@ public class ComboBonusTextScript : MonoBehaviour {
 	public Transform comboTextEffectPrefab;
 	public AudioClip comboTextEffectSound;
 	bool comboEffectEnable = false;
-	int curBouns = 0;
+	int curBonus = 0;
 	
 		Sprite bonusTextSprite ;
 	Sprite plusSprite;
@@ -64,7 +64,7 @@ public class ComboBonusTextScript : MonoBehaviour {
 					var tPos = transform.position;
 					tPos.y = 2.7f;
 					transform.position = tPos;
-					if ( curBouns >= 200 && comboTextEffectPrefab && comboEffectEnable == false )					{
+					if ( curBonus >= 200 && comboTextEffectPrefab && comboEffectEnable == false )					{
 						comboEffectEnable = true;
 						Instantiate( comboTextEffectPrefab, transform.position, Quaternion.identity );
 						audio.PlayOneShot(comboTextEffectSound);
@@ -78,7 +78,7 @@ public class ComboBonusTextScript : MonoBehaviour {
 
 		public virtual void SetBonus ( int val ) {
 		InitBonus();
-		curBouns = val;
+		curBonus = val;
 		plusSprite.hidden = false;
 		string val_str = val.ToString();
 		for ( int i = 0; i < bonusCount.Length && i < val_str.Length; i++ )		{

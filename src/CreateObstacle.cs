@@ -262,12 +262,12 @@ public class CreateObstacle : MonoBehaviour
 		bool returnVal = false;
 		
 		bPauseRespawn = true;
-		var ObstacleScriptArray = UnityEngine.Object.FindObjectsOfType(typeof(ObstacleScript)) as ObstacleScript[];
-		for (int i = 0; i < ObstacleScriptArray.Length; i++)
+		var allObstacleScripts = UnityEngine.Object.FindObjectsOfType(typeof(ObstacleScript)) as ObstacleScript[];
+		for (int i = 0; i < allObstacleScripts.Length; i++)
 		{
-			if (ObstacleScriptArray[i].bEnable == true)
+			if (allObstacleScripts[i].bEnable == true)
 			{
-				ObstacleScriptArray[i].ExplosionObstacle();
+				allObstacleScripts[i].ExplosionObstacle();
 				returnVal = true;
 			}
 		}
@@ -277,12 +277,12 @@ public class CreateObstacle : MonoBehaviour
 	
 	public virtual void ChangeCarrot()
 	{
-		var ObstacleScriptArray = UnityEngine.Object.FindObjectsOfType(typeof(ObstacleScript)) as ObstacleScript[];
-		for (int i = 0; i < ObstacleScriptArray.Length; i++)
+		var allObstacleScripts = UnityEngine.Object.FindObjectsOfType(typeof(ObstacleScript)) as ObstacleScript[];
+		for (int i = 0; i < allObstacleScripts.Length; i++)
 		{
-			if (ObstacleScriptArray[i].bEnable == true)
+			if (allObstacleScripts[i].bEnable == true)
 			{
-				ObstacleScriptArray[i].ChangeObstacleToCarrot();
+				allObstacleScripts[i].ChangeObstacleToCarrot();
 			}
 		}
 	}

@@ -399,7 +399,7 @@ public class GameGuiScript : MonoBehaviour
                                 		}
                         		}
                 		}
-                		UpateGage();
+                		UpdateGage();
                 		ComboUpdate();
 			}
 		}
@@ -418,7 +418,7 @@ public class GameGuiScript : MonoBehaviour
 	}
 
 	
-	public virtual void UpateGage()
+	public virtual void UpdateGage()
 	{
 		if (this.gageEnable)
 		{

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class GameScoreScript : MonoBehaviour
 {	
-	private float scaleZ;
+	private float scaleValue;
 
 	private string val_str;
 
@@ -24,7 +24,7 @@ public class GameScoreScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scaleZ = score[0].localScale.y;
+		scaleValue = score[0].localScale.y;
 		val_strBackup = "0000000";
 		numberUV = new Vector2[10];
 		for (int a = 0; a < 10; a++)
@@ -46,7 +46,7 @@ public class GameScoreScript : MonoBehaviour
 	{
 		for (int a = 0; a < score.Length; a++)
 		{
-			if (!(score[a].localScale.y <= scaleZ))
+			if (score[a].localScale.y > scaleValue)
 			{
 				Vector3 localScale = score[a].localScale;
 				localScale.x -= 15 * Time.deltaTime;
@@ -54,16 +54,16 @@ public class GameScoreScript : MonoBehaviour
 				localScale = score[a].localScale;
 				localScale.y -= 15 * Time.deltaTime;
 				score[a].localScale = localScale;
-				if (score[a].localScale.x <= scaleZ)
+				if (score[a].localScale.x <= scaleValue)
 				{
 					localScale = score[a].localScale;
-					localScale.x = scaleZ;
+					localScale.x = scaleValue;
 					score[a].localScale = localScale;
 				}
-				if (score[a].localScale.y <= scaleZ)
+				if (score[a].localScale.y <= scaleValue)
 				{
 					localScale = score[a].localScale;
-					localScale.y = scaleZ;
+					localScale.y = scaleValue;
 					score[a].localScale = localScale;
 				}
 			}
@@ -76,7 +76,7 @@ public class GameScoreScript : MonoBehaviour
 		val_str = GameGlobal.gameScore.ToString().PadLeft(score.Length, '0');
 		val_str = val_str.Substring(val_str.Length - score.Length);
 		int first = score.Length - GameGlobal.gameScore.ToString().Length;
-		scaleTemp = scaleZ * 1.5f;
+		scaleTemp = scaleValue * 1.5f;
 		for (int a = 0; a < score.Length; a++)
 		{
 			if (a < first)

@@ -14,7 +14,7 @@ public class LaserScript : MonoBehaviour
 	LineRenderer						lineRenderer;
 	
 	float laserWidth;
-	Vector3 glowLoclaScale;
+	Vector3 glowLocalScale;
 	
 	float originalSoundVolume;
 	bool isSoundUpdate;
@@ -73,7 +73,7 @@ public class LaserScript : MonoBehaviour
 			lineRenderer.SetPosition( 1 , new Vector3(15,fireSpot.transform.position.y-0.13f,0) );
 			
 			// Glow 크기 설정
-			glowLoclaScale =laserGlow.transform.localScale;
+			glowLocalScale =laserGlow.transform.localScale;
 			
 			// Param 값에 따라 레이저와 광선 존재 여부 결정
 			if( status ) {
@@ -83,22 +83,22 @@ public class LaserScript : MonoBehaviour
 				laserWidth +=Time.deltaTime*5;	
 				
 				// 레이저 광선 생성 혹은 증가	
-				glowLoclaScale.x+=Time.deltaTime*5;
-				glowLoclaScale.z+=Time.deltaTime*5;
+				glowLocalScale.x+=Time.deltaTime*5;
+				glowLocalScale.z+=Time.deltaTime*5;
 				
 				if( laserWidth > 2.0f ) {
 					 // 광선 움직임 처리
 					 laserWidth =Mathf.Abs( Mathf.Sin(Time.time*20)*0.5f ) + 2;
 				}		
-				if( glowLoclaScale.x >1.5f ) {
+				if( glowLocalScale.x >1.5f ) {
 					
 					// 광선 움직임 처리
-					glowLoclaScale.x =Mathf.Abs( Mathf.Sin(Time.time*20)*0.5f ) + 1.5f;
+					glowLocalScale.x =Mathf.Abs( Mathf.Sin(Time.time*20)*0.5f ) + 1.5f;
 				}
-				if( glowLoclaScale.z >1.5f ) {
+				if( glowLocalScale.z >1.5f ) {
 					
 					// 광선 움직임 처리
-					glowLoclaScale.z =Mathf.Abs( Mathf.Sin(Time.time*20)*0.5f ) + 1.5f;
+					glowLocalScale.z =Mathf.Abs( Mathf.Sin(Time.time*20)*0.5f ) + 1.5f;
 				}
 			} else {
 				// 삭제
@@ -112,18 +112,18 @@ public class LaserScript : MonoBehaviour
 				laserWidth -=Time.deltaTime*8;		
 				
 				// 레이저 광선 소멸
-				glowLoclaScale.x-=Time.deltaTime*3;
-				glowLoclaScale.z-=Time.deltaTime*3;
+				glowLocalScale.x-=Time.deltaTime*3;
+				glowLocalScale.z-=Time.deltaTime*3;
 				
 				if( laserWidth < 0.001f )
 					laserWidth =0.001f;
-				if( glowLoclaScale.x < 0.25f ) 
-					glowLoclaScale.x =0.25f;
-				if( glowLoclaScale.z < 0.25f ) 
-					glowLoclaScale.z =0.25f;
+				if( glowLocalScale.x < 0.25f ) 
+					glowLocalScale.x =0.25f;
+				if( glowLocalScale.z < 0.25f ) 
+					glowLocalScale.z =0.25f;
 				
 				// 소멸하면 자기 자신 파괴
-				if( glowLoclaScale.x ==0.25f ) {				
+				if( glowLocalScale.x ==0.25f ) {				
 					laserGlow.renderer.enabled =false;
 					Destroy( gameObject );		
 					return;							
@@ -131,7 +131,7 @@ public class LaserScript : MonoBehaviour
 			}
 	
 			// 변경된 내역을 실제 오브젝트에 적용시킴
-			laserGlow.transform.localScale =glowLoclaScale;
+			laserGlow.transform.localScale =glowLocalScale;
 
 			lineRenderer.SetWidth( laserWidth , laserWidth );
 		}

@@ -5,10 +5,10 @@ public class MessageRankSign : Message
 {
     public string score;
     public string nickName;
-    public MessageRankSign(string val1, string val2) : base("RankSign")
+    public MessageRankSign(string score, string nickName) : base("RankSign")
     {
-        score = val1;
-        nickName = val2;
+        this.score = score;
+        this.nickName = nickName;
     }
 
     public override void Main()

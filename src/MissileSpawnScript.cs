@@ -28,7 +28,7 @@ public class MissileSpawnScript : MonoBehaviour {
 	
 	public Transform laserPrefab;
 	private Transform laser;
-	private LaserScript laserScriptArray;
+	private LaserScript laserScript;
 	
 	public Transform vaccumObject;
 
@@ -67,7 +67,7 @@ public class MissileSpawnScript : MonoBehaviour {
 		}
 		
 		if(enabled && curType == 3){
-			laserScriptArray.Fire(false);
+			laserScript.Fire(false);
 		}
 		if(type == 4 && curType != 4){
 			Vector3 vaccumPos = vaccumObject.position;
@@ -94,7 +94,7 @@ public class MissileSpawnScript : MonoBehaviour {
 	public virtual void  StopFireWhenBooster (){
 		if(curType != -1){
 			if(curType == 3){
-				laserScriptArray.Fire(false);
+				laserScript.Fire(false);
 			}
 			if(curType == 4){
 				Vector3 vaccumPos = vaccumObject.position;
@@ -173,8 +173,8 @@ public class MissileSpawnScript : MonoBehaviour {
 						else if(curType == 3){
 							if(!laser){
 								laser = (Transform)Instantiate(laserPrefab, new Vector3(0, 20, 0), transform.rotation);
-								laserScriptArray = laser.GetComponent<LaserScript>();
-								laserScriptArray.Fire(true);
+								laserScript = laser.GetComponent<LaserScript>();
+								laserScript.Fire(true);
 							}
 						}
 					}
@@ -188,7 +188,7 @@ public class MissileSpawnScript : MonoBehaviour {
 			}
 			else{
 				if(curType == 3){
-					laserScriptArray.Fire(false);
+					laserScript.Fire(false);
 				}
 				if(curType == 4){
 					Vector3 vaccumPos = vaccumObject.position;

@@ -309,21 +309,21 @@ public class OptionScript : MonoBehaviour
 
         if( Config.webScoreInfo.rank != -1 )
         {
-            string websocreString = null;
+            string webScoreString = null;
             if( Config.webScoreInfo.nickName.Length >= 4)
-                websocreString = Config.webScoreInfo.nickName.Substring(0,4) + "...";
+                webScoreString = Config.webScoreInfo.nickName.Substring(0,4) + "...";
             else
-                websocreString = Config.webScoreInfo.nickName;
+                webScoreString = Config.webScoreInfo.nickName;
 
             if(Config.webScoreInfo.score > 0)
             {
                 GUI.Label(new Rect(18, 125, 99, 25), "No." + Config.webScoreInfo.rank, GuiStyleScoreNumberFont);
-                GUI.Label(new Rect(128, 125, 90, 25), websocreString, GuiStyleScoreNumberFont);
+                GUI.Label(new Rect(128, 125, 90, 25), webScoreString, GuiStyleScoreNumberFont);
                 GUI.Label(new Rect(220, 125, 110, 25), Config.webScoreInfo.score.ToString(), GuiStyleScoreNumberFont);
             }
             else
             {
-                GUI.Label(new Rect(128, 125, 90, 25), websocreString, GuiStyleScoreNumberFont);
+                GUI.Label(new Rect(128, 125, 90, 25), webScoreString, GuiStyleScoreNumberFont);
                 GUI.Label(new Rect(220, 125, 110, 25), "0", GuiStyleScoreNumberFont);
             }
         }
@@ -448,13 +448,13 @@ public class OptionScript : MonoBehaviour
 
                     if( array.Length > 0 )
                     {
-                        int regisetValue = int.Parse(array[0]);
+                        int registerValue = int.Parse(array[0]);
 
-                        if( regisetValue == 0 )
+                        if( registerValue == 0 )
                             new MessageSetPopup("FAIL_REGISTER_SCORE_WEB", string.Empty);
-                        else if( regisetValue == -1 )
+                        else if( registerValue == -1 )
                             new MessageSetPopup("ANSWER_CREATE_ACCOUNT", string.Empty);
-                        else if( regisetValue == 1 )
+                        else if( registerValue == 1 )
                         {
                             Config.webScoreInfo.rank = int.Parse(array[1]);
                             Config.webScoreInfo.nickName = array[2];

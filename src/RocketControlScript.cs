@@ -610,7 +610,7 @@ public class RocketControlScript : MonoBehaviour
 		
 		
 		if(other.gameObject.tag == "Obstacle"){
-			HitChracter(other, false);
+			HitCharacter(other, false);
 		}
 		
 		
@@ -634,7 +634,7 @@ public class RocketControlScript : MonoBehaviour
 	public virtual void OnTriggerStay (Collider other)
 	{
 		if(other.gameObject.tag == "Wall"){
-			HitChracter(other,true);
+			HitCharacter(other,true);
 		}
 	}
 	
@@ -647,7 +647,7 @@ public class RocketControlScript : MonoBehaviour
 		
 	}
 	
-	public virtual void HitChracter(Collider other,bool bWall)
+	public virtual void HitCharacter(Collider other,bool bWall)
 	{
 		if(!property.damaged)
 		{
@@ -848,10 +848,10 @@ public class RocketControlScript : MonoBehaviour
 				bombScript.SetPosition(pos);
 				
 				
-				ObstacleScript[] objstArray = (ObstacleScript[])FindObjectsOfType(typeof(ObstacleScript));	
-				for(i=0;i<objstArray.Length;i++)
+				ObstacleScript[] obstacleArray = (ObstacleScript[])FindObjectsOfType(typeof(ObstacleScript));	
+				for(i=0;i<obstacleArray.Length;i++)
 				{
-					if(objstArray[i].bEnable) objstArray[i].ExplosionObstacle();
+					if(obstacleArray[i].bEnable) obstacleArray[i].ExplosionObstacle();
 				}
 				
 				

@@ -16,9 +16,6 @@ public class BackGroudObjectScript : MonoBehaviour
 	private bool bUpdateYPos;
 	private float animTime;
 	private int animIdx;
-	public BackGroudObjectScript()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -255,9 +252,5 @@ public class BackGroudObjectScript : MonoBehaviour
 				this.activeObjectIdx = -1;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -14,9 +14,6 @@ public class BackGroundChangeColorScript : MonoBehaviour
 	private float localTime;
 	private GameGuiScript guiScript;
 	private bool onceRunWhenGageEnable;
-	public BackGroundChangeColorScript()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -88,9 +85,5 @@ public class BackGroundChangeColorScript : MonoBehaviour
 				this.localTime = 0;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

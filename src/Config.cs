@@ -12,9 +12,6 @@ public class Config : MonoBehaviour
 	public static bool firstRun = true;
 	public static string MACAddress;
 	public static bool isFullScreen;
-	public Config()
-	{
-	}
 	public virtual void Awake()
 	{
 		Config[] objectsOfTypeAll = (Config[])UnityEngine.Object.FindObjectsOfType(typeof(Config));
@@ -200,9 +197,5 @@ public class Config : MonoBehaviour
 		Config.webScoreInfo.score = 0;
 		Config.isFullScreen = false;
 		Config.SaveConfig();
-	}
-
-	public virtual void Main()
-	{
 	}
 }

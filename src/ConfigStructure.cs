@@ -20,9 +20,6 @@ public class ScoreClass
 	public string[] nameArray;
 	public int[] scoreArray;
 	public int lastScore;
-	public ScoreClass()
-	{
-	}
 }
 [Serializable]
 public class WebServerScoreClass
@@ -30,7 +27,4 @@ public class WebServerScoreClass
 	public int rank;
 	public string nickName;
 	public int score;
-	public WebServerScoreClass()
-	{
-	}
 }

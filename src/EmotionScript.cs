@@ -145,7 +145,4 @@ public class EmotionScript : MonoBehaviour
 			}
 		}
 	}
-	public virtual void Main()
-	{
-	}
 }

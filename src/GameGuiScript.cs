@@ -619,8 +619,4 @@ public class GameGuiScript : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -63,8 +63,4 @@ public class GameOvetTextScript : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -102,9 +102,4 @@ public class GameScoreScript : MonoBehaviour
 			numberSprite[a].hidden = true;
 		}
 	}
-	
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -47,9 +47,4 @@ public class GoTextScript : MonoBehaviour
 			}
 		}
 	}
-	
-	
-	public virtual void Main()
-	{
-	}
 }

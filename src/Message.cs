@@ -12,8 +12,4 @@ public class Message
 		this.channel = channel;
 		Messenger.instance.Send(this);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -7,7 +7,4 @@ public class MessageBannerDisable : Message
 	public MessageBannerDisable() : base("banner")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

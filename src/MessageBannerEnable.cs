@@ -7,8 +7,4 @@ public class MessageBannerEnable : Message
 	public MessageBannerEnable() : base("banner")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

@@ -7,7 +7,4 @@ public class MessageBlackHoleSetLeave : Message
 	public MessageBlackHoleSetLeave() : base("player")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageBoosterStart : Message
 	public MessageBoosterStart() : base("booster")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageCloseOption : Message
 	public MessageCloseOption() : base("option")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

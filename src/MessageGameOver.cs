@@ -7,7 +7,4 @@ public class MessageGameOver : Message
 	public MessageGameOver() : base("gameOver")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

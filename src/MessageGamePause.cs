@@ -7,7 +7,4 @@ public class MessageGamePause : Message
 	public MessageGamePause() : base("pause")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageHighScore : Message
 	public MessageHighScore() : base("HighScore")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

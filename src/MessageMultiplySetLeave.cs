@@ -7,7 +7,4 @@ public class MessageMultiplySetLeave : Message
 	public MessageMultiplySetLeave() : base("player")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,7 +7,4 @@ public class MessageNetworkStateChange : Message
 	public MessageNetworkStateChange() : base("network")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageOpenFaceBook : Message
 	public MessageOpenFaceBook() : base("option")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

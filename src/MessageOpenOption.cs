@@ -9,8 +9,4 @@ public class MessageOpenOption : Message
 	{
 		this.idx = idx;
 	}
-
-	public override void Main()
-	{
-	}
 }

@@ -7,7 +7,4 @@ public class MessageOpenTwitter : Message
 	public MessageOpenTwitter() : base("twitter")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageOpenWebServer : Message
 	public MessageOpenWebServer() : base("option")
 	{
 	}
-
-	public override void Main()
-	{
-	}
 }

@@ -7,7 +7,4 @@ public class MessagePostTwitter : Message
 	public MessagePostTwitter() : base("twitter")
 	{
 	}
-	public override void Main()
-	{
-	}
 }

@@ -7,8 +7,4 @@ public class MessageProjectileSetLeave : Message
         : base("player")
     {
     }
-
-    public override void Main()
-    {
-    }
 }

@@ -10,8 +10,4 @@ public class MessageRankSign : Message
         this.score = score;
         this.nickName = nickName;
     }
-
-    public override void Main()
-    {
-    }
 }

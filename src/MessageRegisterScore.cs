@@ -7,8 +7,4 @@ public class MessageRegisterScore : Message
         : base("option")
     {
     }
-
-    public override void Main()
-    {
-	}
 }

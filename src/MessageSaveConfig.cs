@@ -7,8 +7,4 @@ public class MessageSaveConfig : Message{
         : base("config")
     {
     }
-
-    public override void Main()
-    {
-    }
 }

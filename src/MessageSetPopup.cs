@@ -10,9 +10,4 @@ public class MessageSetPopup : Message
         type = mode;
         this.error = error;
     }
-
-    public override void Main()
-    {
-    }
-
 }

@@ -7,8 +7,4 @@ public class MessageShieldSetLeave : Message
         : base("player")
     {
     }
-
-    public override void Main()
-    {
-    }
 }

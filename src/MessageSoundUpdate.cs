@@ -6,8 +6,4 @@ public class MessageSoundUpdate : Message {
         : base("SoundUpdate")
     {
     }
-
-    public override void Main()
-    {
-    }
 }

@@ -9,8 +9,4 @@ public class ObjectInfo{
 	public float animSpeed;
 	public bool bEnable;
 	public bool bUpdateYPos;
-	
-	public ObjectInfo(){
-		
-	}
 }

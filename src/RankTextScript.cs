@@ -35,10 +35,6 @@ public partial class RankTextScript : MonoBehaviour {
 	private int linkingObjectIdx;
 	private float linkingObjectTime;
 	
-	public RankTextScript(){
-		
-	}
-	
 	// Use this for initialization
 	public void Start () {
 		Messenger.instance.Listen("network",this);

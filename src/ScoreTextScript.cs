@@ -4,10 +4,6 @@ public class ScoreTextScript : MonoBehaviour {
 	
 	private float localTime;
 	
-	public ScoreTextScript(){
-		
-	}
-	
 	// Use this for initializationA
 	public void Start () {
 		this.guiText.material.color = new Color(0,1,0,1);

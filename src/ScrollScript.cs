@@ -9,9 +9,6 @@ public class ScrollScript : MonoBehaviour
 	public bool reverse;
 	private float speed;
 	private float offset;
-	public ScrollScript()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -39,9 +36,5 @@ public class ScrollScript : MonoBehaviour
 			}
 		}
 		this.material.mainTextureOffset = new Vector2(this.offset, 0f);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

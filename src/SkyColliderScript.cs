@@ -8,9 +8,6 @@ public class SkyColliderScript : MonoBehaviour
 	private RocketControlScript charaObjectScript;
 	private bool bTarget;
 	private float fireCoolTime;
-	public SkyColliderScript()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -42,9 +39,5 @@ public class SkyColliderScript : MonoBehaviour
 			this.obstacleRespawn.FireObstacleToPlayer();
 			this.bTarget = true;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

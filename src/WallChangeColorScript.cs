@@ -15,9 +15,6 @@ public class WallChangeColorScript : MonoBehaviour
 	private GameGuiScript guiScript;
 	private bool onceRunWhenGageEnable;
 	private WallScrollScript wallScroll;
-	public WallChangeColorScript()
-	{
-	}
 	public virtual void Start()
 	{
 		this.guiScript = (UnityEngine.Object.FindObjectOfType(typeof(GameGuiScript)) as GameGuiScript);
@@ -89,9 +86,5 @@ public class WallChangeColorScript : MonoBehaviour
 				this.localTime = 0;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

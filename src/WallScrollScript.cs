@@ -10,9 +10,6 @@ public class WallScrollScript : MonoBehaviour
 	private float speed;
 	private float offset;
 	public Sprite sprite;
-	public WallScrollScript()
-	{
-	}
 
 	public virtual void Start()
 	{
@@ -41,9 +38,5 @@ public class WallScrollScript : MonoBehaviour
 		Vector2 lowerLeftUV = this.sprite.lowerLeftUV;
 		lowerLeftUV.x = this.offset;
 		this.sprite.lowerLeftUV = lowerLeftUV;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

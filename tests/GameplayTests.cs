@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs of a run (GAME.md §7), played through the level the host builds.
+// A run's play, through the level the host builds.
 public class GameplayTests : System.IDisposable
 {
 	public void Dispose() => Assert.DoesNotContain(Play.Log, line => line.StartsWith("[error]"));

@@ -444,7 +444,7 @@ public class OptionScript : MonoBehaviour
                 if (www.error == null && www.text.IndexOf("error") == -1 )
                 {
                     www_str = www.text;
-                    string[] array = www_str.Split(","[0]);
+                    string[] array = www_str.Split(',');
 
                     if( array.Length > 0 )
                     {

@@ -37,28 +37,28 @@ public class SoundControlScript : MonoBehaviour {
 	}
 	
 	public virtual void  _SoundUpdate (){
-		var _as = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		var sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 		
-		for(var i=0; i<_as.Length; i++)
-			_as[i].volume = Config.sound.soundVolume;
+		for(var i=0; i<sources.Length; i++)
+			sources[i].volume = Config.sound.soundVolume;
 		
 		if(!Config.sound.isSE){
-			for(int i=0; i<_as.Length; i++)
-				_as[i].volume = 0;
+			for(int i=0; i<sources.Length; i++)
+				sources[i].volume = 0;
 		}
 		
 		if(Config.sound.isBGM){
-			for(int i=0; i<_as.Length; i++)
-				if(_as[i].clip != null && _as[i].clip.name.Contains("BGM")){
-					_as[i].volume = Config.sound.soundVolume;
-					if(!_as[i].isPlaying)
-						_as[i].Play();
+			for(int i=0; i<sources.Length; i++)
+				if(sources[i].clip != null && sources[i].clip.name.Contains("BGM")){
+					sources[i].volume = Config.sound.soundVolume;
+					if(!sources[i].isPlaying)
+						sources[i].Play();
 				}
 		}
 		else{
-			for(int i=0; i<_as.Length; i++)
-				if(_as[i].clip != null && _as[i].clip.name.Contains("BGM")){
-					_as[i].Stop();
+			for(int i=0; i<sources.Length; i++)
+				if(sources[i].clip != null && sources[i].clip.name.Contains("BGM")){
+					sources[i].Stop();
 				}
 		}
 	}

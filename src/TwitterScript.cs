@@ -73,7 +73,7 @@ public class TwitterScript : MonoBehaviour
         GUI.Label(new Rect(Screen.width *0.5f-163, Screen.height *0.5f-170, 327, 320), "", twitterWindowStyle);
 
         userID = GUI.TextField( new Rect(Screen.width *0.5f-80, Screen.height *0.5f-55, 199, 42), userID, twitterInputAreaStyle);
-        userPW = GUI.PasswordField( new Rect(Screen.width *0.5f-80, Screen.height *0.5f-10, 199, 42), userPW, "*"[0], 20, twitterInputAreaStyle);
+        userPW = GUI.PasswordField( new Rect(Screen.width *0.5f-80, Screen.height *0.5f-10, 199, 42), userPW, '*', 20, twitterInputAreaStyle);
 
         bool newState = GUI.Toggle( new Rect(Screen.width *0.5f-107, Screen.height *0.5f+28, 40, 40), saveInfo, "");
         if( newState != saveInfo )
